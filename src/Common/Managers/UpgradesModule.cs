@@ -1,0 +1,146 @@
+using UnityEngine;
+using Common.Configuration;
+using Common.Persistence;
+using Common.Model;
+using Gameplay.Upgrades;
+using Common.Managers;
+using Gameplay.Generators;
+using Gameplay.Achievements;
+using Misc;
+using Common.Loading;
+using States;
+
+namespace Common.Managers
+{
+	/// <summary>
+	/// Registers the upgrade price-formula settings keys, each with the value given here, and reads
+	/// them back per upgrade key.
+	/// </summary>
+	public class UpgradesModule : ModelModule
+	{
+		/// <summary>
+		/// Formula or price for upgrading: base
+		/// </summary>
+		/// <param name="key">Key.</param>
+		string keyIncomeFormulaBase(string key)
+		{
+			// The upgrade key is prefixed to a fixed suffix, e.g. "soft.tap.upgrade" gives
+			// "soft.tap.upgrade.price.formula.base".
+			return "{0}.price.formula.base".Formatted(key);
+		}
+
+		/// <summary>
+		/// Formula or price for upgrading: baseMultiplier
+		/// </summary>
+		/// <param name="key">Key.</param>
+		string keyIncomeFormulaBaseMultiplier(string key)
+		{
+			return "{0}.price.formula.base.multiplier".Formatted(key);
+		}
+
+		/// <summary>
+		/// Formula or price for upgrading: variableA
+		/// </summary>
+		/// <param name="key">Key.</param>
+		string keyIncomeFormulaVariableA(string key)
+		{
+			return "{0}.price.formula.variable.a".Formatted(key);
+		}
+
+		/// <summary>
+		/// Formula or price for upgrading: variableB
+		/// </summary>
+		/// <param name="key">Key.</param>
+		string keyIncomeFormulaVariableB(string key)
+		{
+			return "{0}.price.formula.variable.b".Formatted(key);
+		}
+
+		/// <summary>
+		/// Each upgrade key gets four entries: base, multiplier, A and B. The key strings must
+		/// match those later passed to GetPriceFormula, since both build the names through the same
+		/// helpers.
+		/// </summary>
+		public override void FillModelDescription(ModelDescription descriptions)
+		{
+			// The time.wrap entries set only variable B; base, multiplier and A stay at zero.
+			descriptions.AddDescription(keyIncomeFormulaBase("time.wrap.6"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("time.wrap.6"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableA("time.wrap.6"),	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableB("time.wrap.6"),	20.0f);
+
+			descriptions.AddDescription(keyIncomeFormulaBase("time.wrap.12"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("time.wrap.12"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableA("time.wrap.12"),	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableB("time.wrap.12"),	35.0f);
+
+			descriptions.AddDescription(keyIncomeFormulaBase("time.wrap.24"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("time.wrap.24"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableA("time.wrap.24"),	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableB("time.wrap.24"),	65.0f);
+
+			descriptions.AddDescription(keyIncomeFormulaBase("time.wrap.72"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("time.wrap.72"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableA("time.wrap.72"),	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableB("time.wrap.72"),	180.0f);
+
+			descriptions.AddDescription(keyIncomeFormulaBase("time.wrap.168"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("time.wrap.168"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableA("time.wrap.168"),	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableB("time.wrap.168"),	450.0f);
+
+			descriptions.AddDescription(keyIncomeFormulaBase("hard.global.income"), 		0.0f);
+			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("hard.global.income"), 		0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableA("hard.global.income"),	3.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableB("hard.global.income"),	5.0f);
+
+			// elite.global.income is the only entry here that sets base and multiplier and leaves
+			// A and B at zero.
+			descriptions.AddDescription(keyIncomeFormulaBase("elite.global.income"), 		100.0f);
+			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("elite.global.income"), 		10000.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableA("elite.global.income"),	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableB("elite.global.income"),	0.0f);
+
+			descriptions.AddDescription(keyIncomeFormulaBase("killing.monsters.income"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("killing.monsters.income"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableA("killing.monsters.income"),		0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableB("killing.monsters.income"),	50.0f);
+
+			descriptions.AddDescription(keyIncomeFormulaBase("soft.reset.reward.item"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("soft.reset.reward.item"), 	0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableA("soft.reset.reward.item"),		0.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableB("soft.reset.reward.item"),	400.0f);
+
+			// soft.tap.upgrade is the only entry with base, multiplier and A all non-zero.
+			descriptions.AddDescription(keyIncomeFormulaBase("soft.tap.upgrade"), 	1.0f);
+			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("soft.tap.upgrade"), 	21.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableA("soft.tap.upgrade"),		100.0f);
+			descriptions.AddDescription(keyIncomeFormulaVariableB("soft.tap.upgrade"),	0.0f);
+		}
+
+		/// <summary>
+		/// Nothing is cached here, so there is nothing to refresh; GetPriceFormula reads the
+		/// settings on every call.
+		/// </summary>
+		public override void OnModelDownloaded()
+		{
+		}
+
+		/// <summary>
+		/// Builds a new GeneralFormula on each call from the current settings, so callers see
+		/// downloaded values without any refresh step.
+		/// </summary>
+		public GeneralFormula GetPriceFormula(string key)
+		{
+			GeneralFormula generalFormula = new GeneralFormula();
+
+			generalFormula.variable_Base = settings.GetFloat(keyIncomeFormulaBase(key));
+			generalFormula.variable_Multiplier = settings.GetFloat(keyIncomeFormulaBaseMultiplier(key));
+
+			generalFormula.variable_A = settings.GetFloat(keyIncomeFormulaVariableA(key));
+			generalFormula.variable_B = settings.GetFloat(keyIncomeFormulaVariableB(key));
+
+			return generalFormula;
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Common.Managers.States.UI;
+using Common.Managers.States.PopUps;
+using Common.Managers.States.Menu;
+using Common.Managers.States;
+using GameUI;
+using TMPro;
+using Common.Managers;
+
+namespace States
+{
+	/// <summary>
+	/// Scene references for a popup with two buttons: title, message and both button labels.
+	/// </summary>
+	public class GenericPopupStateConnector : UIConnector
+	{
+		public Button rightButton;
+		public Button leftButton;
+
+		public TranslateText rightButtonText;
+		public TranslateText leftButtonText;
+
+		public TranslateText message;
+		public TranslateText title;
+	}
+}

@@ -1,0 +1,21 @@
+using Common.BigDouble;
+using Common.Managers;
+using Common.Managers.Elite;
+using Common.Managers.States;
+using Common.Utils;
+using LanguageManager;
+using UnityEngine;
+
+namespace States {
+    /// <summary>
+    /// Parameters passed when pushing the support screen. onReturn defaults to null and noEmailMode
+    /// defaults to false.
+    /// </summary>
+    public class SupportStateStartParameter : StartParameter {
+        public delegate void OnReturn();
+
+        public OnReturn onReturn;
+
+        public bool noEmailMode;
+    }
+}
