@@ -5,7 +5,6 @@ using Gameplay.Upgrades.Generator;
 using Managers;
 using Misc;
 using TMPro;
-using UI.Gameplay;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

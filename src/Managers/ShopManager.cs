@@ -4,7 +4,6 @@ using Common.Managers;
 using Gameplay.Upgrades;
 using Gameplay.Upgrades.Generator;
 using UnityEngine;
-using Gameplay.Upgrades.Generator.Visualisation;
 
 namespace Managers
 {

@@ -6,7 +6,6 @@ using Common.Managers;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Gameplay.Generators;
 using Managers;
 using Common.Utils;
 using Common.Audio;
@@ -18,8 +17,6 @@ using GameUI;
 using Common.Crosspromo;
 using Gameplay.Achievements;
 using Misc;
-using Common.Loading;
-using Gameplay.Cat;
 using UnityToolbag;
 
 namespace States

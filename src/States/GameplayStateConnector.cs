@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using Common.Managers;
 using Common.Managers.States;
-using Common.Managers.States.UI;
-using Common.Managers.States.Menu;
 using TMPro;
 using Gameplay.Achievements;
 using GameUI;

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Common.Managers.States.UI;
-using Common.Managers.States.PopUps;
-using Common.Managers.States.Menu;
 using Common.Managers.States;
 using GameUI;
 using TMPro;

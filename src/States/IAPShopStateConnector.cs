@@ -1,4 +1,3 @@
-using Common.Managers.States.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -29,7 +29,7 @@ namespace States
         protected override bool hasBackground { get { return false;}}
         protected override bool canShowBanner { get { return false; } }
         
-        protected virtual bool autoShowAds { get { return false; } }
+        protected override bool autoShowAds { get { return false; } }
 
         public override void StartState(StartParameter parameter)
         {

@@ -2,7 +2,6 @@ using System;
 using Common;
 using Common.Managers;
 using Common.Managers.States;
-using Common.Waterfall;
 using Gameplay;
 using Managers;
 using Misc;

@@ -1,4 +1,3 @@
-using Common.Managers.States.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

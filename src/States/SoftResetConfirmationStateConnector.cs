@@ -1,5 +1,3 @@
-using Common.Managers.States.UI;
-using LanguageManager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,9 +1,6 @@
-using Common.BigDouble;
 using Common.Managers;
-using Common.Managers.Elite;
 using Common.Managers.States;
 using Common.Utils;
-using LanguageManager;
 using UnityEngine;
 
 namespace States {

@@ -1,5 +1,4 @@
 using System;
-using Common.BigDouble;
 using Common.Managers;
 using Common.Managers.States;
 

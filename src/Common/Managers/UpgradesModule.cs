@@ -1,13 +1,9 @@
 using UnityEngine;
-using Common.Configuration;
-using Common.Persistence;
 using Common.Model;
 using Gameplay.Upgrades;
 using Common.Managers;
-using Gameplay.Generators;
 using Gameplay.Achievements;
 using Misc;
-using Common.Loading;
 using States;
 
 namespace Common.Managers

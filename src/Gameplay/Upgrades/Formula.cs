@@ -10,9 +10,9 @@ namespace Gameplay.Upgrades
     [Serializable]
     public abstract class Formula
     {
-        public abstract double GetOutput(int level);
-        public abstract double GetOutput(double coins);
-        public abstract double GetOutput();
+        public virtual double GetOutput(int level) { throw new NotSupportedException(); }
+        public virtual double GetOutput(double coins) { throw new NotSupportedException(); }
+        public virtual double GetOutput() { throw new NotSupportedException(); }
         public float variable_Base;
         public float variable_Multiplier;
         public float variable_A;

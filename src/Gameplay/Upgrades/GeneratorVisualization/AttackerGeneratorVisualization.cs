@@ -12,7 +12,7 @@ namespace Gameplay.Upgrades.GeneratorVisualization
 	/// </summary>
 	public class AttackerGeneratorVisualization : GeneratorVisualization
 	{
-		private Generator _generator;
+		private Generator.Generator _generator;
 
 		public override void Init(string id, string outputName)
 		{
@@ -26,12 +26,12 @@ namespace Gameplay.Upgrades.GeneratorVisualization
 		public override void InputAction(int input = 1)
 		{
 			// The input amount is forwarded unchanged as the output amount.
-			_generator.TriggerEvent(Generator.Action.OUTPUT, input);
+			_generator.TriggerEvent(Generator.Generator.Action.OUTPUT, input);
 		}
 		public override void OutputAction(int output = 1)
 		{
 			// Output becomes input to the generator named by generatorOutputName.
-			Manager.Get<GameManager>().generatorReferences[generatorOutputName].generator.TriggerEvent(Generator.Action.INPUT, output);
+			Manager.Get<GameManager>().generatorReferences[generatorOutputName].generator.TriggerEvent(Generator.Generator.Action.INPUT, output);
 		}
 
 		public override void OnMouseDown()
@@ -54,7 +54,7 @@ namespace Gameplay.Upgrades.GeneratorVisualization
 			yield return new WaitForSeconds(_generator.config.speed);
 
 			// Income is cast to int, so fractional income is dropped.
-			_generator.TriggerEvent(Generator.Action.INPUT, (int)_generator.config.GetIncomeAmount());
+			_generator.TriggerEvent(Generator.Generator.Action.INPUT, (int)_generator.config.GetIncomeAmount());
 			StartCoroutine(TriggerGenerator());
 		}
 	}

@@ -12,7 +12,7 @@ namespace Gameplay.Upgrades.GeneratorVisualization
 	/// </summary>
 	public class AutoClaimerGeneratorVisualization : GeneratorVisualization
 	{
-		private Generator _generator;
+		private Generator.Generator _generator;
 
 		public override void Init(string id, string outputName)
 		{
@@ -25,17 +25,17 @@ namespace Gameplay.Upgrades.GeneratorVisualization
 
 		public override void InputAction(int input = 1)
 		{
-			_generator.TriggerEvent(Generator.Action.OUTPUT, 1);
+			_generator.TriggerEvent(Generator.Generator.Action.OUTPUT, 1);
 		}
 		public override void OutputAction(int output = 1)
 		{
 			// Sends OUTPUT, not INPUT, so the target pays out instead of producing more.
-			Manager.Get<GameManager>().generatorReferences[generatorOutputName].generator.TriggerEvent(Generator.Action.OUTPUT, 1);
+			Manager.Get<GameManager>().generatorReferences[generatorOutputName].generator.TriggerEvent(Generator.Generator.Action.OUTPUT, 1);
 		}
 
 		public override void OnMouseDown()
 		{
-			_generator.TriggerEvent(Generator.Action.OUTPUT, 1);
+			_generator.TriggerEvent(Generator.Generator.Action.OUTPUT, 1);
 		}
 
 		public override void Block()
@@ -52,7 +52,7 @@ namespace Gameplay.Upgrades.GeneratorVisualization
 		{
 			yield return new WaitForSeconds(_generator.config.speed);
 
-			_generator.TriggerEvent(Generator.Action.INPUT, 1);
+			_generator.TriggerEvent(Generator.Generator.Action.INPUT, 1);
 			StartCoroutine(TriggerGenerator());
 		}
 	}

@@ -15,7 +15,7 @@ namespace Gameplay.Upgrades.GeneratorVisualization
 	{
 		public double generatedAmount = 0;
 
-		private Generator _generator;
+		private Generator.Generator _generator;
 		private CurrencyManager _currencyManager;
 		private GameManager _gameManager;
 		private GeneratorManager _generatorManager;
@@ -54,13 +54,13 @@ namespace Gameplay.Upgrades.GeneratorVisualization
 				if (generatedAmount >= _generator.config.GetIncomeAmount())
 				{
 					generatedAmount = _generator.config.GetIncomeAmount();
-					_generator.TriggerEvent(Generator.Action.OUTPUT, 1);
+					_generator.TriggerEvent(Generator.Generator.Action.OUTPUT, 1);
 				}
 			}
 			else
 			{
 				generatedAmount = _generator.config.GetIncomeAmount();
-				_generator.TriggerEvent(Generator.Action.OUTPUT, 1);
+				_generator.TriggerEvent(Generator.Generator.Action.OUTPUT, 1);
 			}
 		}
 
@@ -137,7 +137,7 @@ namespace Gameplay.Upgrades.GeneratorVisualization
 		/// </summary>
 		private IEnumerator TriggerGenerator()
 		{
-			_generator.TriggerEvent(Generator.Action.INPUT, 1);
+			_generator.TriggerEvent(Generator.Generator.Action.INPUT, 1);
 			yield return new WaitForSeconds(_generator.config.speed);
 			StartCoroutine(TriggerGenerator());
 		}

@@ -3,6 +3,7 @@ using System.Collections;
 using Gameplay.Customers;
 using BrarimexCommon;
 using UnityEngine;
+using UnityEngine.AI;
 
 namespace Assets.Scripts.Gameplay.Customers
 {

@@ -1,0 +1,77 @@
+// Stand-in for UnityEngine.Debug (Unity engine, not available here): the log, written to standard
+// output.
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Writes log lines to standard output: messages as they are, warnings and errors with a
+    /// "Warning: " / "Error: " prefix.
+    /// </summary>
+    public static class Debug
+    {
+        /// <summary>
+        /// Logs a message.
+        /// </summary>
+        public static void Log(object message)
+        {
+            Console.WriteLine(message);
+        }
+
+        /// <summary>
+        /// Logs a message about an object.
+        /// </summary>
+        public static void Log(object message, Object context)
+        {
+            Log(message);
+        }
+
+        /// <summary>
+        /// Logs a formatted message.
+        /// </summary>
+        public static void LogFormat(string format, params object[] args)
+        {
+            Log(string.Format(format, args));
+        }
+
+        /// <summary>
+        /// Logs a warning.
+        /// </summary>
+        public static void LogWarning(object message)
+        {
+            Console.WriteLine("Warning: " + message);
+        }
+
+        /// <summary>
+        /// Logs a warning about an object.
+        /// </summary>
+        public static void LogWarning(object message, Object context)
+        {
+            LogWarning(message);
+        }
+
+        /// <summary>
+        /// Logs an error.
+        /// </summary>
+        public static void LogError(object message)
+        {
+            Console.WriteLine("Error: " + message);
+        }
+
+        /// <summary>
+        /// Logs an error about an object.
+        /// </summary>
+        public static void LogError(object message, Object context)
+        {
+            LogError(message);
+        }
+
+        /// <summary>
+        /// Logs an exception with its stack.
+        /// </summary>
+        public static void LogException(Exception exception)
+        {
+            Console.WriteLine("Exception: " + exception);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for UnityEngine.Material (Unity engine, not available here).
+namespace UnityEngine
+{
+    /// <summary>
+    /// How a surface looks: a name and a colour here.
+    /// </summary>
+    public class Material : Object
+    {
+        /// <summary>
+        /// A blank material.
+        /// </summary>
+        public Material()
+        {
+        }
+
+        /// <summary>
+        /// A copy of another material.
+        /// </summary>
+        public Material(Material source)
+        {
+            name = source.name;
+            color = source.color;
+        }
+
+        /// <summary>The main colour.</summary>
+        public Color color { get; set; } = Color.white;
+    }
+}

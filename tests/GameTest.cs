@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using Common.Managers;
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Base of the tests: every test starts the game afresh from its boot scene, with empty
+    /// progress saved in a file of its own, and plays its frames without waiting.
+    /// </summary>
+    public abstract class GameTest : IDisposable
+    {
+        private readonly string prefsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".txt");
+
+        protected GameTest()
+        {
+            Environment.SetEnvironmentVariable("GAME_PREFS", prefsFile);
+            PlayerPrefs.Reload();
+            PlayerPrefs.DeleteAll();
+            UnityEngine.Random.InitState(1);
+        }
+
+        /// <summary>
+        /// Launches the game and plays until the gameplay screen is up.
+        /// </summary>
+        protected void Start(float seconds = 3f)
+        {
+            Player.Boot();
+            Player.Play(seconds);
+        }
+
+        protected static T Get<T>() where T : Manager
+        {
+            return Manager.Get<T>();
+        }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+            File.Delete(prefsFile);
+        }
+    }
+}
