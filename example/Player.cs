@@ -286,9 +286,10 @@ namespace Example
         }
 
         /// <summary>
-        /// The n-th active object of that name, in hierarchy order.
+        /// The n-th (1-based) active object of that name (or a copy of a prefab of that name), in
+        /// hierarchy order; null (logged) when there is none.
         /// </summary>
-        private static GameObject Find(string name, int n)
+        public static GameObject Find(string name, int n = 1)
         {
             int seen = 0;
             foreach (GameObject go in ActiveObjects())

@@ -1,4 +1,7 @@
 using System;
+using Common.Managers;
+using Common.Managers.States;
+using Example.Scenes;
 using UnityEngine;
 
 namespace Example
@@ -46,7 +49,24 @@ namespace Example
             }
 
             _printed = true;
-            Console.WriteLine("[screen] " + name.Replace("(Clone)", string.Empty) + ": " + texts);
+            Console.WriteLine("[screen] " + StateName() + " " + name.Replace("(Clone)", string.Empty) + ": " + texts);
+        }
+
+        /// <summary>
+        /// The state this screen belongs to.
+        /// </summary>
+        private string StateName()
+        {
+            StateMachineManager machine = Manager.Get<StateMachineManager>();
+            foreach (State state in machine != null ? machine.GetComponentsInChildren<State>(true) : new State[0])
+            {
+                if (Build.Get(state, "connector") is Component connector && connector != null && connector.gameObject == gameObject)
+                {
+                    return state.GetType().Name;
+                }
+            }
+
+            return "-";
         }
     }
 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using Common.Managers;
 using Gameplay.Achievements;
 using Misc;
+using States;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,7 +42,9 @@ namespace Example.Scenes
             Child<ValueIndicatorPool>(t, "ValueIndicators").indicatorPrefab = indicator.GetComponent<TMP_Text>();
 
             GameObject popup = Go("AchievementPopup", t, typeof(Animator));
-            Text(popup.transform, "achievementTitle");
+            // The popup's animation shows its title while ShowAchievements is on.
+            Add<ActiveWhileBool>(popup).child = Text(popup.transform, "achievementTitle").gameObject;
+            popup.GetComponent<ActiveWhileBool>().parameter = "ShowAchievements";
             hud.achievementPopup = Add<HideAchievementPopup>(popup);
             popup.SetActive(false);
             hud.tutorial = TutorialOverlay(t);
@@ -76,7 +80,8 @@ namespace Example.Scenes
             Text(open.transform, "label", "Upgrades");
             GameObject panel = Go("UpgradesPanel", parent);
             Button close = Child<Button>(panel.transform, "closeUpgradesButton");
-            open.onClick.AddListener(() => panel.SetActive(true));
+            // Any other screen (the loading screen first) covers the button.
+            open.onClick.AddListener(() => panel.SetActive(Manager.Get<StateMachineManager>().IsCurrentStateA<GameplayState>()));
             close.onClick.AddListener(() => panel.SetActive(false));
 
             hud.tapUpgrade = Upgrade<TapUpgrade>(panel.transform, "TapUpgrade");

@@ -100,6 +100,7 @@ namespace Example.Scenes
                 "settings.window.sound", "Sound {0}",
                 "upgrade.time.wrap.title", "Time wrap {0} h",
                 "upgrade.time.wrap.description", "Collect {0} hours of income at once",
+                "iap.promo.value.product.id.hard.coins.promo.small", "-50%",
             };
             TranslationsManager.Translation[] translations = new TranslationsManager.Translation[pairs.Length / 2];
             for (int i = 0; i < translations.Length; i++)

@@ -131,6 +131,11 @@ namespace Example.Scenes
             go.transform.position = new Vector3(index * 3, 0, 0);
             GeneratorHolder holder = Add<GeneratorHolder>(go);
             holder.buildingSpaceTransform = Go("BuildingSpace", go.transform);
+            if (gen.upgradeable)
+            {
+                Text(holder.buildingSpaceTransform.transform, "sign", "Free lot: " + gen.name);
+            }
+
             holder.intruderSpawnTransform = Go("IntruderSpawn", go.transform).transform;
             holder.intruderSpawnTransform.localPosition = new Vector3(0, -6, 0);
             holder.intruderDestinationTransform = Go("IntruderDestination", go.transform).transform;
@@ -248,6 +253,7 @@ namespace Example.Scenes
                         normalModePriceFont = Color.black,
                     },
                     "smoothBuyOut", BuyOutCurve());
+                Hide(productionContent.transform, canBuy.transform, cannotBuy.transform);
                 return go;
             }
 
@@ -262,7 +268,19 @@ namespace Example.Scenes
                 "productionModeIncomeText", Text(production, "incomeText"),
                 "availableToPurchaseModeLevelText", Text(available, "levelText"), "availableToPurchaseModePriceText", Text(available, "priceText"),
                 "notAvailableToPurchaseModeLevelText", Text(notAvailable, "levelText"), "notAvailableToPurchaseModePriceText", Text(notAvailable, "priceText"));
+            Hide(production, available, notAvailable);
             return go;
+        }
+
+        /// <summary>
+        /// A panel's modes start hidden; its controller shows the one that applies.
+        /// </summary>
+        private static void Hide(params Transform[] contents)
+        {
+            foreach (Transform content in contents)
+            {
+                content.gameObject.SetActive(false);
+            }
         }
 
         /// <summary>

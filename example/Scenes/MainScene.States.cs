@@ -72,6 +72,8 @@ namespace Example.Scenes
             {
                 GameObject animation = UiPrefab("SoftResetAnimation", typeof(Animator), typeof(SoftResetAnimationController));
                 screen.softResetAnimation = animation.GetComponent<Animator>();
+                // The animation ends with an event that removes it.
+                screen.softResetAnimation.AddEvent(null, "DestroySelf");
                 screen.eliteAmountText = Text(screen.transform, "eliteAmountText");
                 screen.foundDescription = Text(screen.transform, "foundDescription", "A soft reset gives you elite coins:").gameObject;
                 screen.notFoundDescription = Text(screen.transform, "notFoundDescription", "No elite coins to find yet.").gameObject;
@@ -79,6 +81,9 @@ namespace Example.Scenes
                 screen.foundLittleDescription = Text(screen.transform, "foundLittleDescription", "That is not much more than you hold.").gameObject;
                 screen.foundLessThan100Description = Text(screen.transform, "foundLessThan100Description", "Fewer than 100; earning more first pays better.").gameObject;
                 screen.requirementDescription = Text(screen.transform, "requirementDescription", "Earn more coins to find elite coins.").gameObject;
+                // Only the views that use them show these two.
+                screen.foundLittleDescription.SetActive(false);
+                screen.foundLessThan100Description.SetActive(false);
             });
 
             State<LoadLevelState, LoadLevelStateConnector>(machine, "LoadLevelScreen", (state, screen) =>

@@ -19,8 +19,8 @@ namespace Example.Scenes
                 Pack("hard.coins.normal.small", 100, false),
                 Pack("hard.coins.normal.medium", 550, false),
                 Pack("hard.coins.normal.large", 1200, false),
-                Pack("hard.coins.promo.small", 200, true),
-                Pack("hard.coins.promo.medium", 1100, true),
+                Pack("hard.coins.promo.small", 100, true),
+                Pack("hard.coins.promo.medium", 550, true),
             };
             store.upgradeProductConfigs = new[]
             {
@@ -42,8 +42,8 @@ namespace Example.Scenes
             StandInStore.SetProduct("hard.coins.normal.small", "Handful of Gems (Park Clicker)", "100 gems", "$0.99", 0.99m);
             StandInStore.SetProduct("hard.coins.normal.medium", "Bag of Gems (Park Clicker)", "550 gems", "$4.99", 4.99m);
             StandInStore.SetProduct("hard.coins.normal.large", "Chest of Gems (Park Clicker)", "1200 gems", "$9.99", 9.99m);
-            StandInStore.SetProduct("hard.coins.promo.small", "Handful of Gems, double (Park Clicker)", "200 gems for the price of 100", "$0.99", 0.99m);
-            StandInStore.SetProduct("hard.coins.promo.medium", "Bag of Gems, double (Park Clicker)", "1100 gems for the price of 550", "$4.99", 4.99m);
+            StandInStore.SetProduct("hard.coins.promo.small", "Handful of Gems, sale (Park Clicker)", "100 gems at half price", "$0.49", 0.49m);
+            StandInStore.SetProduct("hard.coins.promo.medium", "Bag of Gems, sale (Park Clicker)", "550 gems at half price", "$2.49", 2.49m);
             StandInStore.SetProduct("upgrade.global.income", "Global Income (Park Clicker)", "All buildings earn more, for good", "$2.99", 2.99m);
             StandInStore.SetProduct("upgrade.killing.monsters", "Monster Hunter (Park Clicker)", "Killing intruders boosts production longer", "$1.99", 1.99m);
         }

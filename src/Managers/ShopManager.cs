@@ -234,5 +234,14 @@ namespace Managers
         {
             SavePrefs();
         }
+
+        /// <summary>
+        /// The shop's items follow the balances: price and buy button every frame.
+        /// </summary>
+        private void Update()
+        {
+            foreach (GenericUpgrade upgrade in softUpgrades.Concat(hardUpgrades).Concat(eliteUpgrades))
+                upgrade.UpdateElement();
+        }
     }
 }

@@ -190,6 +190,7 @@ namespace States
 
 			connector.onPauseButtonClicked	   = ShowPauseWindow;
 			connector.onAddMOreCoinsButton	   = ShowShopWindow;
+			connector.onSoftResetButtonClicked = ShowSoftResetWindow;
 
 			ShowCrosspromo();
 			// The coroutine waits 2 s before checking the generators, so InitGenerators below has
@@ -224,6 +225,11 @@ namespace States
 		{
 			StateMachineManager stateMachineManager = Manager.Get<StateMachineManager>();
 			stateMachineManager.PushState<PauseState>();
+		}
+
+		private void ShowSoftResetWindow()
+		{
+			Manager.Get<StateMachineManager>().PushState<SoftResetConfirmationState>();
 		}
 
 		private void ShowShopWindow()

@@ -25,6 +25,7 @@ namespace States
 		public Button achievementsButton;
 		public Button addMoreCoinsButton;
 		public Button hideAchievementsListButton;
+		public Button softResetButton;
 
 		[Header("Achievements List")]
 		public Animator achievementsList;
@@ -42,6 +43,7 @@ namespace States
 
 		public OnButtonClicked onPauseButtonClicked;
 		public OnButtonClicked onAddMOreCoinsButton;
+		public OnButtonClicked onSoftResetButtonClicked;
 
 		void Awake()
 		{
@@ -54,6 +56,11 @@ namespace States
 			addMoreCoinsButton.onClick.AddListener	(() => {
 				if (onAddMOreCoinsButton != null)
 					onAddMOreCoinsButton();
+			});
+
+			softResetButton.onClick.AddListener	(() => {
+				if (onSoftResetButtonClicked != null)
+					onSoftResetButtonClicked();
 			});
 
 			achievementsButton.onClick.AddListener( () => {

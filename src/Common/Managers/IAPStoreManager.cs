@@ -171,6 +171,19 @@ namespace Common.Managers
             });
         }
 
+        /// <summary>
+        /// A bought promo hides its offer button and shop row, which otherwise watch its timer;
+        /// when the timer runs out, the next promo comes here.
+        /// </summary>
+        private void Update()
+        {
+            if (activePromoProductConfig != null && activePromoProductConfig.productBought
+                && !Get<TimeManager>().IsTimerRunning(TimeManager.TimerType.IAP_PROMO))
+            {
+                SetNewPromoProduct();
+            }
+        }
+
         public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
         {
             StoreController = controller;

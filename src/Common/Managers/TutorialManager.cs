@@ -5,8 +5,10 @@ using Gameplay;
 using Gameplay.Intruders;
 using Gameplay.Upgrades.GeneratorVisualization;
 using Managers;
+using States;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Common.Managers
 {
@@ -153,7 +155,8 @@ namespace Common.Managers
         }
 
         /// <summary>
-        /// Once a soft reset would give elite coins, explains it.
+        /// Once a soft reset would give elite coins, points at the soft reset button; its button
+        /// opens the soft reset.
         /// </summary>
         public void ConstructSoftResetTutorialSteps()
         {
@@ -162,11 +165,11 @@ namespace Common.Managers
                 return;
             }
 
-            Run(SOFT_RESET, new[]
-            {
-                CenteredStep("tutorial.soft.reset",
-                    "You can now reset your park for elite coins. Elite coins raise all your production!")
-            });
+            Button button = FindObjectOfType<GameplayStateConnector>().softResetButton;
+            ClickerTutorial.ClickerTutorialStep step = TargetStep(button.transform, GenericTutorial.Shape.RECT, "tutorial.soft.reset",
+                "You can now reset your park for elite coins. Elite coins raise all your production!");
+            step.onStepChange = () => button.onClick.Invoke();
+            Run(SOFT_RESET, new[] { step });
         }
 
         private void OnIntruderSpawned(IntruderLogic intruder)

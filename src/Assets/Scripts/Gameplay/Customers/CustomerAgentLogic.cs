@@ -50,6 +50,8 @@ namespace Assets.Scripts.Gameplay.Customers
             
             this.onFinish = onFinish;
             
+            // EnableAgent stopped the agent; a new destination does not resume it on its own.
+            agent.Resume();
             agent.destination = destination;
 
             agentState = AgentState.Running;
