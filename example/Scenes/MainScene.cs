@@ -19,16 +19,16 @@ namespace Example.Scenes
             GameObject managers = Scenes.Build.Go("Managers", null);
             GameObject canvas = Scenes.Build.Go("Canvas", null);
             canvas.AddComponent<RectTransform>();
-            GameObject park = Scenes.Build.Go("Park", null);
+            GameObject parkRoot = Scenes.Build.Go("Park", null);
 
-            Park park_ = BuildPark(park.transform);
+            Park park = BuildPark(parkRoot.transform);
             Hud hud = BuildCanvas(canvas);
-            BuildManagers(managers.transform, park_, hud);
+            BuildManagers(managers.transform, park, hud);
 
             Scenes.Build.Fill();
             managers.SetActive(true);
             canvas.SetActive(true);
-            park.SetActive(true);
+            parkRoot.SetActive(true);
         }
     }
 }
