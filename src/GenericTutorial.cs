@@ -17,8 +17,6 @@ public abstract class GenericTutorial : MonoBehaviour
         CIRCLE,
         SQUARE,
         RECT,
-        /// <summary>The cut-out follows the alpha of customShapeSprite.</summary>
-        CUSTOM,
     }
 
     public enum CallbackType

@@ -12,8 +12,7 @@ public static class GenericTutorialMaskGenerator
 
     /// <summary>
     /// rect is in screen pixels. CIRCLE cuts the circle round the rect, SQUARE the square round
-    /// its centre, RECT the rect itself, CUSTOM the opaque part of customShape stretched over the
-    /// rect (the rect without one), NONE nothing.
+    /// its centre, RECT the rect itself, NONE nothing.
     /// </summary>
     public static Sprite CreateMask(Rect rect, GenericTutorial.Shape shape, Color color, Sprite customShape)
     {
@@ -43,9 +42,6 @@ public static class GenericTutorialMaskGenerator
                     case GenericTutorial.Shape.RECT:
                         cut = rect.Contains(point);
                         break;
-                    case GenericTutorial.Shape.CUSTOM:
-                        cut = rect.Contains(point) && (customShape == null || CustomAlpha(customShape, rect, point) > 0.5f);
-                        break;
                     default:
                         cut = false;
                         break;
@@ -58,16 +54,5 @@ public static class GenericTutorialMaskGenerator
         texture.SetPixels(pixels);
         texture.Apply();
         return Sprite.Create(texture, new Rect(0f, 0f, width, height), new Vector2(0.5f, 0.5f));
-    }
-
-    /// <summary>
-    /// The alpha of customShape at the point, with the sprite stretched over rect.
-    /// </summary>
-    private static float CustomAlpha(Sprite customShape, Rect rect, Vector2 point)
-    {
-        Rect source = customShape.rect;
-        int x = (int)(source.x + (point.x - rect.x) / rect.width * source.width);
-        int y = (int)(source.y + (point.y - rect.y) / rect.height * source.height);
-        return customShape.texture.GetPixel(x, y).a;
     }
 }

@@ -26,8 +26,6 @@ namespace UnityEngine.Purchasing
         ProductCollection products { get; }
 
         void InitiatePurchase(string productId);
-
-        void ConfirmPendingPurchase(Product product);
     }
 
     /// <summary>

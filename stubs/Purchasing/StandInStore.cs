@@ -121,14 +121,6 @@ namespace UnityEngine.Purchasing
                 Deliver(product);
             }
 
-            /// <summary>
-            /// The game has delivered a purchase it answered Pending.
-            /// </summary>
-            public void ConfirmPendingPurchase(Product product)
-            {
-                _pending.Remove(product);
-            }
-
             public T GetExtension<T>() where T : IStoreExtension
             {
                 return this is T extension ? extension : default;

@@ -70,13 +70,6 @@ namespace UnityEngine.AI
             set { _velocity = value; }
         }
 
-        /// <summary>Where it walks on its own (its Transform's position unless updatePosition is off).</summary>
-        public Vector3 nextPosition
-        {
-            get { return CurrentPosition(); }
-            set { _simulatedPosition = value; _positionKnown = true; }
-        }
-
         /// <summary>
         /// The distance left along the path (infinity while the path is pending; 0 without a path).
         /// </summary>
@@ -152,18 +145,6 @@ namespace UnityEngine.AI
             _arrived = false;
             _pathPending = false;
             _velocity = Vector3.zero;
-        }
-
-        /// <summary>
-        /// Puts the agent at a point at once, forgetting its path.
-        /// </summary>
-        public bool Warp(Vector3 newPosition)
-        {
-            ResetPath();
-            _simulatedPosition = newPosition;
-            _positionKnown = true;
-            transform.position = newPosition;
-            return true;
         }
 
         /// <summary>

@@ -15,14 +15,6 @@ namespace UnityEngine.Events
         }
 
         /// <summary>
-        /// Removes a listener (every time it was added).
-        /// </summary>
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.RemoveAll(listener => listener.Equals(call));
-        }
-
-        /// <summary>
         /// Runs every listener, in the order added.
         /// </summary>
         public void Invoke()

@@ -13,14 +13,6 @@ namespace UnityEngine.Events
         internal readonly List<Delegate> listeners = new List<Delegate>();
 
         /// <summary>
-        /// Removes every listener.
-        /// </summary>
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
-        /// <summary>
         /// The listeners, as they are when the event is raised.
         /// </summary>
         internal Delegate[] Snapshot()

@@ -19,11 +19,5 @@ namespace UnityEngine.SceneManagement
         {
             get { return name != null && SceneManager.IsLoaded(name); }
         }
-
-        /// <summary>Whether this is a scene at all.</summary>
-        public bool IsValid()
-        {
-            return name != null;
-        }
     }
 }

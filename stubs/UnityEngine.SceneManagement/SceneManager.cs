@@ -43,14 +43,6 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
-        /// Loads a scene alone; see LoadSceneAsync(string, LoadSceneMode).
-        /// </summary>
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        }
-
-        /// <summary>
         /// Builds the scene now; the returned operation is done a frame later. Null (error logged)
         /// for an unknown scene.
         /// </summary>
@@ -72,14 +64,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetSceneByName(string name)
         {
             return _loaded.Contains(name) ? new Scene(name) : default(Scene);
-        }
-
-        /// <summary>
-        /// The scene new objects belong to.
-        /// </summary>
-        public static Scene GetActiveScene()
-        {
-            return new Scene(_active);
         }
 
         /// <summary>

@@ -35,14 +35,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The number of keys.
-        /// </summary>
-        public int length
-        {
-            get { return _keys.Length; }
-        }
-
-        /// <summary>
         /// A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).
         /// </summary>
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)

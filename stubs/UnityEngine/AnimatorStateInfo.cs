@@ -13,11 +13,5 @@ namespace UnityEngine
 
         /// <summary>The hash of the state's name (here: of the trigger that plays it).</summary>
         public int shortNameHash { get; }
-
-        /// <summary>Whether the state has the given name.</summary>
-        public bool IsName(string name)
-        {
-            return Animator.StringToHash(name) == shortNameHash;
-        }
     }
 }

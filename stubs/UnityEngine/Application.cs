@@ -20,35 +20,11 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         /// <summary>
-        /// False: this is a player, not the editor.
-        /// </summary>
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        /// <summary>
-        /// True: the game is running.
-        /// </summary>
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        /// <summary>
         /// Opens an address (printed as "[OpenURL] address").
         /// </summary>
         public static void OpenURL(string url)
         {
             Console.WriteLine("[OpenURL] " + url);
-        }
-
-        /// <summary>
-        /// Quits as a player would (Engine.Quit: OnApplicationQuit, then PlayerPrefs.Save).
-        /// </summary>
-        public static void Quit()
-        {
-            Engine.Quit();
         }
     }
 }

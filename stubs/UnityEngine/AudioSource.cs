@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Plays a clip: isPlaying stays true for the clip's length (forever when looping) in
-    /// unscaled time, or until Stop, disabling or deactivating.
+    /// unscaled time, or until disabling or deactivating.
     /// </summary>
     public class AudioSource : Behaviour
     {
@@ -26,18 +26,12 @@ namespace UnityEngine
         /// <summary>Whether it plays its clip when its object wakes.</summary>
         public bool playOnAwake { get; set; } = true;
 
-        /// <summary>Whether it is muted.</summary>
-        public bool mute { get; set; }
-
         /// <summary>The volume, 0 to 1.</summary>
         public float volume
         {
             get { return _volume; }
             set { _volume = Mathf.Clamp01(value); }
         }
-
-        /// <summary>The pitch (1: normal).</summary>
-        public float pitch { get; set; } = 1f;
 
         /// <summary>Whether a clip is playing.</summary>
         public bool isPlaying
@@ -67,15 +61,6 @@ namespace UnityEngine
             }
 
             _playingUntil = loop ? double.PositiveInfinity : Time.unscaledTimeDouble + clip.length;
-        }
-
-        /// <summary>
-        /// Stops playing.
-        /// </summary>
-        public void Stop()
-        {
-            _playingUntil = 0;
-            _oneShotsUntil = 0;
         }
 
         /// <summary>

@@ -59,9 +59,6 @@ namespace UnityEngine
         /// <summary>The near clipping distance.</summary>
         public float nearClipPlane { get; set; } = 0.3f;
 
-        /// <summary>The far clipping distance.</summary>
-        public float farClipPlane { get; set; } = 1000f;
-
         /// <summary>Width over height of the screen.</summary>
         public float aspect
         {

@@ -48,23 +48,8 @@ namespace UnityEngine
         /// <summary>Transparent black.</summary>
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
-        /// <summary>Opaque red.</summary>
-        public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-
-        /// <summary>Opaque green.</summary>
-        public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-
-        /// <summary>Opaque blue.</summary>
-        public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-
         /// <summary>Opaque grey.</summary>
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-
-        /// <summary>Same parts.</summary>
-        public static bool operator ==(Color x, Color y) { return x.Equals(y); }
-
-        /// <summary>Different parts.</summary>
-        public static bool operator !=(Color x, Color y) { return !x.Equals(y); }
 
         /// <inheritdoc/>
         public bool Equals(Color other) { return r == other.r && g == other.g && b == other.b && a == other.a; }

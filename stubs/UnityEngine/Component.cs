@@ -58,36 +58,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The GameObject's tag.
-        /// </summary>
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
-        /// <summary>
         /// The first component of type T (a class or an interface) on this GameObject, or null.
         /// </summary>
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
-        }
-
-        /// <summary>
-        /// The first component of the given type on this GameObject, or null.
-        /// </summary>
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
-        }
-
-        /// <summary>
-        /// Every component of type T on this GameObject.
-        /// </summary>
-        public T[] GetComponents<T>()
-        {
-            return owner.GetComponents<T>();
         }
 
         /// <summary>
@@ -128,14 +103,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             return owner.GetComponentInParent<T>(false);
-        }
-
-        /// <summary>
-        /// The first T on this GameObject or its ancestors.
-        /// </summary>
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            return owner.GetComponentInParent<T>(includeInactive);
         }
 
         /// <summary>

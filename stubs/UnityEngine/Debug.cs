@@ -19,22 +19,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Logs a message about an object.
-        /// </summary>
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
-        /// <summary>
-        /// Logs a formatted message.
-        /// </summary>
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
-        /// <summary>
         /// Logs a warning.
         /// </summary>
         public static void LogWarning(object message)
@@ -43,27 +27,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Logs a warning about an object.
-        /// </summary>
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
-        /// <summary>
         /// Logs an error.
         /// </summary>
         public static void LogError(object message)
         {
             Console.WriteLine("Error: " + message);
-        }
-
-        /// <summary>
-        /// Logs an error about an object.
-        /// </summary>
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
         }
 
         /// <summary>

@@ -409,19 +409,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string methodName)
-        {
-            foreach (Invocation invocation in _invokes)
-            {
-                if (!invocation.cancelled && invocation.target == target && (methodName == null || invocation.methodName == methodName))
-                {
-                    return true;
-                }
-            }
-
-            return false;
-        }
-
         /// <summary>
         /// Calls the invokes that are due in scaled time; a repeating one catches up if a long
         /// frame covered several of its periods.

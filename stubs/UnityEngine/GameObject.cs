@@ -36,18 +36,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A new active GameObject with the given components added (a RectTransform replaces
-        /// the Transform).
-        /// </summary>
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
-        }
-
-        /// <summary>
         /// The object's tag ("Untagged" unless set; "MainCamera" marks Camera.main).
         /// </summary>
         public string tag { get; set; } = "Untagged";

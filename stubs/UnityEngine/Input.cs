@@ -60,14 +60,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Whether the button (0: the touch) went up this frame.
-        /// </summary>
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && _up;
-        }
-
-        /// <summary>
         /// The number of touches this frame (0 or 1).
         /// </summary>
         public static int touchCount
@@ -95,11 +87,6 @@ namespace UnityEngine
         {
             get { return true; }
         }
-
-        /// <summary>
-        /// Whether several fingers are followed (only one touches here).
-        /// </summary>
-        public static bool multiTouchEnabled { get; set; } = true;
 
         /// <summary>
         /// Presses a world object: seen by the next Step as button 0 down and a Began touch on the

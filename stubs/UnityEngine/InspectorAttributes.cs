@@ -96,14 +96,6 @@ namespace UnityEngine
             types = new[] { requiredComponent };
         }
 
-        /// <summary>
-        /// Requires two components.
-        /// </summary>
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            types = new[] { requiredComponent, requiredComponent2 };
-        }
-
         internal Type[] types { get; }
     }
 

@@ -12,17 +12,5 @@ namespace UnityEngine
         public Material()
         {
         }
-
-        /// <summary>
-        /// A copy of another material.
-        /// </summary>
-        public Material(Material source)
-        {
-            name = source.name;
-            color = source.color;
-        }
-
-        /// <summary>The main colour.</summary>
-        public Color color { get; set; } = Color.white;
     }
 }

@@ -54,27 +54,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Stops the coroutine started with this enumerator.
-        /// </summary>
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, routine);
-        }
-
-        /// <summary>
         /// Stops every coroutine of this script.
         /// </summary>
         public void StopAllCoroutines()
         {
             Engine.StopCoroutines(this, null);
-        }
-
-        /// <summary>
-        /// Calls the named method of this script after time seconds of scaled time.
-        /// </summary>
-        public void Invoke(string methodName, float time)
-        {
-            Engine.AddInvoke(this, methodName, time, -1f);
         }
 
         /// <summary>
@@ -86,35 +70,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Cancels every pending invoke of this script.
-        /// </summary>
-        public void CancelInvoke()
-        {
-            Engine.CancelInvokes(this, null);
-        }
-
-        /// <summary>
         /// Cancels the pending invokes of the named method.
         /// </summary>
         public void CancelInvoke(string methodName)
         {
             Engine.CancelInvokes(this, methodName);
-        }
-
-        /// <summary>
-        /// Whether any invoke of this script is pending.
-        /// </summary>
-        public bool IsInvoking()
-        {
-            return Engine.IsInvoking(this, null);
-        }
-
-        /// <summary>
-        /// Whether an invoke of the named method is pending.
-        /// </summary>
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
         }
     }
 }

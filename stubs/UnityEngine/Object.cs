@@ -41,14 +41,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Makes a copy under a parent, keeping its local position and scale.
-        /// </summary>
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return Cloner.Clone(original, parent, false);
-        }
-
-        /// <summary>
         /// Makes a copy under a parent; worldPositionStays keeps its world position instead of its
         /// local one.
         /// </summary>

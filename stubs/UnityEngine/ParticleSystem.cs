@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         private bool _playing;
         private float _rateOverTime = 10f;
-        private bool _emissionEnabled = true;
 
         /// <summary>
         /// A number or range for a particle setting (a constant here).
@@ -46,13 +45,6 @@ namespace UnityEngine
                 _system = system;
             }
 
-            /// <summary>Whether particles are emitted.</summary>
-            public bool enabled
-            {
-                get { return _system._emissionEnabled; }
-                set { _system._emissionEnabled = value; }
-            }
-
             /// <summary>Particles emitted a second.</summary>
             public MinMaxCurve rateOverTime
             {
@@ -75,12 +67,6 @@ namespace UnityEngine
         public bool isPlaying
         {
             get { return _playing && gameObject.activeInHierarchy; }
-        }
-
-        /// <summary>Whether it is stopped.</summary>
-        public bool isStopped
-        {
-            get { return !isPlaying; }
         }
 
         /// <summary>The emission settings.</summary>

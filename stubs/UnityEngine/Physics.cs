@@ -10,14 +10,6 @@ namespace UnityEngine
     public static class Physics
     {
         /// <summary>
-        /// Casts a ray of unlimited length.
-        /// </summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray, out hitInfo, Mathf.Infinity);
-        }
-
-        /// <summary>
         /// Casts a ray up to maxDistance.
         /// </summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)

@@ -52,17 +52,11 @@ namespace UnityEngine
         /// <summary>Stores a string.</summary>
         public static void SetString(string key, string value) { Values[key] = value ?? string.Empty; }
 
-        /// <summary>The int stored under key, or 0.</summary>
-        public static int GetInt(string key) { return GetInt(key, 0); }
-
         /// <summary>The int stored under key, or the default (also if it holds another type).</summary>
         public static int GetInt(string key, int defaultValue)
         {
             return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         }
-
-        /// <summary>The float stored under key, or 0.</summary>
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
 
         /// <summary>The float stored under key, or the default (also if it holds another type).</summary>
         public static float GetFloat(string key, float defaultValue)
@@ -70,17 +64,11 @@ namespace UnityEngine
             return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         }
 
-        /// <summary>The string stored under key, or "".</summary>
-        public static string GetString(string key) { return GetString(key, string.Empty); }
-
         /// <summary>The string stored under key, or the default (also if it holds another type).</summary>
         public static string GetString(string key, string defaultValue)
         {
             return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         }
-
-        /// <summary>Whether a value is stored under key.</summary>
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
         /// <summary>Removes a key.</summary>
         public static void DeleteKey(string key) { Values.Remove(key); }

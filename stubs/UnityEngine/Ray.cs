@@ -19,20 +19,5 @@ namespace UnityEngine
 
         /// <summary>The start point.</summary>
         public Vector3 origin { get; set; }
-
-        /// <summary>The direction, length 1.</summary>
-        public Vector3 direction
-        {
-            get { return _direction; }
-            set { _direction = value.normalized; }
-        }
-
-        /// <summary>
-        /// The point at a distance along the ray.
-        /// </summary>
-        public Vector3 GetPoint(float distance)
-        {
-            return origin + _direction * distance;
-        }
     }
 }

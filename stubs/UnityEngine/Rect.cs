@@ -29,13 +29,6 @@ namespace UnityEngine
             this.height = height;
         }
 
-        /// <summary>
-        /// A rectangle from its corner and size.
-        /// </summary>
-        public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y)
-        {
-        }
-
         /// <summary>The middle point.</summary>
         public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
 

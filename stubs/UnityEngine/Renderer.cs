@@ -9,9 +9,6 @@ namespace UnityEngine
     {
         private Material[] _materials = new Material[1];
 
-        /// <summary>Whether the object is drawn.</summary>
-        public bool enabled { get; set; } = true;
-
         /// <summary>The first material.</summary>
         public Material material
         {
@@ -25,27 +22,6 @@ namespace UnityEngine
 
                 _materials[0] = value;
             }
-        }
-
-        /// <summary>The first material (shared and own are the same here).</summary>
-        public Material sharedMaterial
-        {
-            get { return material; }
-            set { material = value; }
-        }
-
-        /// <summary>Every material (a copy of the array).</summary>
-        public Material[] materials
-        {
-            get { return (Material[])_materials.Clone(); }
-            set { _materials = value == null ? new Material[0] : (Material[])value.Clone(); }
-        }
-
-        /// <summary>Every material (shared and own are the same here).</summary>
-        public Material[] sharedMaterials
-        {
-            get { return materials; }
-            set { materials = value; }
         }
     }
 }

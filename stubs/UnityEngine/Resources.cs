@@ -1,43 +1,22 @@
-// Stand-in for UnityEngine.Resources (Unity engine, not available here): assets by path, as
-// registered by the example.
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine.Resources (Unity engine, not available here): there are no asset files
+// here, so nothing is found under a path.
 namespace UnityEngine
 {
     /// <summary>
-    /// Assets loaded by path. There are no asset files here: Load finds what Register put under a
-    /// path, else null.
+    /// Assets loaded by path; with no asset files, Load gives null.
     /// </summary>
     public static class Resources
     {
-        private static readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>();
-
-        /// <summary>
-        /// Makes an asset loadable under a path.
-        /// </summary>
-        public static void Register(string path, Object asset)
-        {
-            _assets[path] = asset;
-        }
-
-        /// <summary>
-        /// The asset under a path, or null.
-        /// </summary>
-        public static Object Load(string path)
-        {
-            return _assets.TryGetValue(path, out Object asset) ? asset : null;
-        }
-
         /// <summary>
         /// The asset of type T under a path, or null.
         /// </summary>
         public static T Load<T>(string path) where T : Object
         {
-            return Load(path) as T;
+            return null;
         }
 
         /// <summary>
-        /// Frees a loaded asset's memory (nothing to free here; it stays registered).
+        /// Frees a loaded asset's memory (nothing to free here).
         /// </summary>
         public static void UnloadAsset(Object assetToUnload)
         {

@@ -32,40 +32,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sets one pixel (outside the image: ignored).
-        /// </summary>
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && y >= 0 && x < width && y < height)
-            {
-                Pixels[y * width + x] = color;
-            }
-        }
-
-        /// <summary>
-        /// One pixel (clamped to the image).
-        /// </summary>
-        public Color GetPixel(int x, int y)
-        {
-            x = Mathf.Clamp(x, 0, width - 1);
-            y = Mathf.Clamp(y, 0, height - 1);
-            return Pixels[y * width + x];
-        }
-
-        /// <summary>
         /// Sets every pixel, row by row from the bottom.
         /// </summary>
         public void SetPixels(Color[] colors)
         {
             colors.CopyTo(Pixels, 0);
-        }
-
-        /// <summary>
-        /// Every pixel, row by row from the bottom.
-        /// </summary>
-        public Color[] GetPixels()
-        {
-            return (Color[])Pixels.Clone();
         }
 
         /// <summary>

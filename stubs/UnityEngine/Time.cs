@@ -24,14 +24,6 @@ namespace UnityEngine
         /// <summary>
         /// Unscaled seconds since the start.
         /// </summary>
-        public static float unscaledTime
-        {
-            get { return (float)unscaledTimeDouble; }
-        }
-
-        /// <summary>
-        /// Unscaled seconds since the start.
-        /// </summary>
         public static float realtimeSinceStartup
         {
             get { return (float)unscaledTimeDouble; }

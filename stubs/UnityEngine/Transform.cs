@@ -41,14 +41,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The top of this hierarchy.
-        /// </summary>
-        public Transform root
-        {
-            get { return _parent == null ? this : _parent.root; }
-        }
-
-        /// <summary>
         /// The number of direct children.
         /// </summary>
         public int childCount
@@ -99,14 +91,6 @@ namespace UnityEngine
         public Vector3 lossyScale
         {
             get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
-        }
-
-        /// <summary>
-        /// Sets the parent, keeping the world position.
-        /// </summary>
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         /// <summary>
@@ -267,14 +251,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position = position + (relativeTo == Space.Self ? rotation * translation : translation);
-        }
-
-        /// <summary>
-        /// Moves the object along its own axes.
-        /// </summary>
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
         }
 
         /// <summary>

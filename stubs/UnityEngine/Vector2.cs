@@ -33,9 +33,6 @@ namespace UnityEngine
         /// <summary>The length.</summary>
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
-        /// <summary>The length squared.</summary>
-        public float sqrMagnitude { get { return x * x + y * y; } }
-
         /// <summary>
         /// The vector with length 1 (zero if it is too short).
         /// </summary>
@@ -46,14 +43,6 @@ namespace UnityEngine
                 float m = magnitude;
                 return m > 1e-5f ? this / m : zero;
             }
-        }
-
-        /// <summary>
-        /// The distance between two points.
-        /// </summary>
-        public static float Distance(Vector2 a, Vector2 b)
-        {
-            return (a - b).magnitude;
         }
 
         /// <summary>
@@ -70,23 +59,8 @@ namespace UnityEngine
         /// <summary>Subtracts.</summary>
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 
-        /// <summary>Negates.</summary>
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
-
-        /// <summary>Scales.</summary>
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-
-        /// <summary>Scales.</summary>
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-
         /// <summary>Divides.</summary>
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-
-        /// <summary>Approximately equal (difference shorter than 1e-5).</summary>
-        public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-
-        /// <summary>Not approximately equal.</summary>
-        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 
         /// <summary>Drops z.</summary>
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }

@@ -47,20 +47,11 @@ namespace UnityEngine
         /// <summary>(0, 1, 0).</summary>
         public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 
-        /// <summary>(0, -1, 0).</summary>
-        public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-
-        /// <summary>(-1, 0, 0).</summary>
-        public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
-
         /// <summary>(1, 0, 0).</summary>
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
         /// <summary>(0, 0, 1).</summary>
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-
-        /// <summary>(0, 0, -1).</summary>
-        public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
         /// <summary>The length.</summary>
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
@@ -89,43 +80,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The point a fraction t (clamped to 0..1) of the way from a to b.
-        /// </summary>
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return a + (b - a) * t;
-        }
-
-        /// <summary>
-        /// Moves current toward target by at most maxDistanceDelta.
-        /// </summary>
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 toTarget = target - current;
-            float distance = toTarget.magnitude;
-            if (distance <= maxDistanceDelta || distance == 0f)
-            {
-                return target;
-            }
-
-            return current + toTarget / distance * maxDistanceDelta;
-        }
-
-        /// <summary>
         /// The parts multiplied pairwise.
         /// </summary>
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        }
-
-        /// <summary>
-        /// The dot product.
-        /// </summary>
-        public static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
         }
 
         /// <summary>Adds.</summary>
@@ -145,12 +104,6 @@ namespace UnityEngine
 
         /// <summary>Divides.</summary>
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-
-        /// <summary>Approximately equal (difference shorter than 1e-5).</summary>
-        public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-
-        /// <summary>Not approximately equal.</summary>
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
         /// <inheritdoc/>
         public bool Equals(Vector3 other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z); }

@@ -18,7 +18,7 @@ namespace Common.Managers
         /// </summary>
         public static bool shownRewarded;
 
-        public static void TryToShowBanner(bool canShowLog = true)
+        public static void TryToShowBanner(bool canShowLog)
         {
             HeyzapManagerV2 ads = Manager.Get<HeyzapManagerV2>();
             bool shown = ads != null && ads.ShowBanner();
@@ -38,7 +38,7 @@ namespace Common.Managers
         /// An interstitial video for the given context; HeyzapManagerV2 decides whether one plays
         /// now.
         /// </summary>
-        public static ShowAdResult TryToShowVideo(string context, bool canShowLog = true)
+        public static ShowAdResult TryToShowVideo(string context, bool canShowLog)
         {
             HeyzapManagerV2 ads = Manager.Get<HeyzapManagerV2>();
             ShowAdResult result = new ShowAdResult { adWasShown = ads != null && ads.ShowInterstitial() };

@@ -56,7 +56,7 @@ namespace Common.Managers
                 module.settings = _settings;
             }
 
-            ModelServer.Download(description.defaults.Keys, OnDownloaded);
+            ModelServer.Download(OnDownloaded);
         }
 
         private void OnDownloaded(IDictionary<string, string> values)

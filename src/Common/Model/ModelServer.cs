@@ -6,11 +6,11 @@ using System.Collections.Generic;
 namespace Common.Model
 {
     /// <summary>
-    /// Downloads model values by key.
+    /// Downloads the model values.
     /// </summary>
     public static class ModelServer
     {
-        public static void Download(ICollection<string> keys, Action<IDictionary<string, string>> onDownloaded)
+        public static void Download(Action<IDictionary<string, string>> onDownloaded)
         {
             onDownloaded(new Dictionary<string, string>());
         }
