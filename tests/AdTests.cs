@@ -10,17 +10,6 @@ namespace Game.Tests
 {
     public class AdTests : GameTest
     {
-        /// <summary>
-        /// Starts and builds the first building, so production runs.
-        /// </summary>
-        private void StartWithCarousel()
-        {
-            Start();
-            Get<CurrencyManager>().AddSoft(5);
-            Get<ShopManager>().BuyGenerator("Carousel");
-            Player.Play(0.1f);
-        }
-
         private static void EndTimer(TimeManager.TimerType timer)
         {
             Get<TimeManager>().SetEndTime(timer, 0);
@@ -49,6 +38,7 @@ namespace Game.Tests
         public void WatchingTheBoostAdRaisesIncomeWhileItsTimerRuns()
         {
             StartWithCarousel();
+            Player.Play(0.1f);
             CurrencyManager currency = Get<CurrencyManager>();
             double income = currency.softCoinsPerSec;
 
@@ -70,6 +60,7 @@ namespace Game.Tests
         public void TheBoostEndsWithItsTimerAndFreesTheTab()
         {
             StartWithCarousel();
+            Player.Play(0.1f);
             CurrencyManager currency = Get<CurrencyManager>();
             double income = currency.softCoinsPerSec;
             Player.Click("BoostTab");
@@ -88,6 +79,7 @@ namespace Game.Tests
         public void ReturnFromTheBoostPopupBoostsNothingAndThePopupIsPushedOnce()
         {
             StartWithCarousel();
+            Player.Play(0.1f);
             double income = Get<CurrencyManager>().softCoinsPerSec;
             Player.Click("BoostTab");
             Toggle tab = Object.FindObjectOfType<BoostTabController>().GetComponent<Toggle>();
@@ -106,6 +98,7 @@ namespace Game.Tests
         public void TakingTheSoftOfferAddsItsRewardAndHidesItUntilItsTimerEnds()
         {
             StartWithCarousel();
+            Player.Play(0.1f);
             CurrencyManager currency = Get<CurrencyManager>();
             WatchAdForCoins offer = Offer(WatchAdForCoins.RewardType.SOFT_COINS);
             double reward = currency.softCoinsPerSec * 10;
@@ -131,6 +124,7 @@ namespace Game.Tests
         public void TheExtraHardOfferReplacesTheHardOneAfterItsCount()
         {
             StartWithCarousel();
+            Player.Play(0.1f);
             CurrencyManager currency = Get<CurrencyManager>();
             WatchAdForCoins hard = Offer(WatchAdForCoins.RewardType.HARD_COINS);
             WatchAdForCoins extra = Offer(WatchAdForCoins.RewardType.EXTRA_HARD_COINS);

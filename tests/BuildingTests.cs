@@ -47,7 +47,7 @@ namespace Game.Tests
             Assert.Equal(1, carousel.level);
             Assert.False(carousel.isForFree);
             Assert.Equal(0, currency.softCoins);
-            Assert.NotNull(Find("Carousel(Clone)"));
+            Assert.NotNull(Player.Find("Carousel(Clone)"));
 
             double price = carousel.GetGeneratorPriceForNextLevel();
             currency.AddSoft(price - 0.01);
@@ -121,7 +121,7 @@ namespace Game.Tests
         {
             Start();
             Get<ShopManager>().BuyGenerator("Carousel");
-            BuildingGeneratorVisualization carousel = Find("Carousel(Clone)").GetComponent<BuildingGeneratorVisualization>();
+            BuildingGeneratorVisualization carousel = Player.Find("Carousel(Clone)").GetComponent<BuildingGeneratorVisualization>();
 
             carousel.Block();
             Player.Play(2.1f);
@@ -144,7 +144,7 @@ namespace Game.Tests
                 Get<ShopManager>().BuyGenerator("Barracks");
             }
 
-            EnemyGeneratorVisualization golem = Find("Golem(Clone)").GetComponent<EnemyGeneratorVisualization>();
+            EnemyGeneratorVisualization golem = Player.Find("Golem(Clone)").GetComponent<EnemyGeneratorVisualization>();
             golem.hp = 10;
 
             // The barracks attacks with its income (6) every speed seconds; the golem also loses 1
@@ -163,22 +163,5 @@ namespace Game.Tests
             Assert.Equal(hp - 1, golem.hp);
         }
 
-        private static GeneratorConfig Config(string id)
-        {
-            return Manager.Get<GameManager>().generatorReferences[id].generator.config;
-        }
-
-        internal static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.AllGameObjects)
-            {
-                if (go.name == name && go.activeInHierarchy)
-                {
-                    return go;
-                }
-            }
-
-            return null;
-        }
     }
 }

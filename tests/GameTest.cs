@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using Common.Managers;
 using Example;
+using Gameplay.Upgrades;
+using Managers;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +34,21 @@ namespace Game.Tests
         {
             Player.Boot();
             Player.Play(seconds);
+        }
+
+        /// <summary>
+        /// Launches the game and builds the first building, so production runs.
+        /// </summary>
+        protected void StartWithCarousel()
+        {
+            Start();
+            Get<CurrencyManager>().AddSoft(5);
+            Get<ShopManager>().BuyGenerator("Carousel");
+        }
+
+        protected static GeneratorConfig Config(string id)
+        {
+            return Get<GameManager>().generatorReferences[id].generator.config;
         }
 
         protected static T Get<T>() where T : Manager

@@ -15,11 +15,9 @@ namespace Game.Tests
         /// <summary>
         /// Starts, builds the first building and notes its income per second.
         /// </summary>
-        private void StartWithCarousel()
+        private void StartNotingIncome()
         {
-            Start();
-            Get<CurrencyManager>().AddSoft(5);
-            Get<ShopManager>().BuyGenerator("Carousel");
+            StartWithCarousel();
             income = Get<CurrencyManager>().softCoinsPerSec;
         }
 
@@ -51,7 +49,7 @@ namespace Game.Tests
         [Fact]
         public void AfterTimeAwayThePopupShowsTheGatheredCoinsAndReturnAddsThem()
         {
-            StartWithCarousel();
+            StartNotingIncome();
             Restart(120);
 
             Assert.True(IsCurrent<OfflineCoinsState>());
@@ -68,7 +66,7 @@ namespace Game.Tests
         public void BackFromTheBackgroundAShortAbsenceIsCreditedQuietly()
         {
             // A second launch: no intruder comes in the first minute to block the building.
-            StartWithCarousel();
+            StartNotingIncome();
             Restart(0);
             Player.Play(29f);
             CurrencyManager currency = Get<CurrencyManager>();
@@ -89,7 +87,7 @@ namespace Game.Tests
         [Fact]
         public void DoubleIsOfferedOutsideItsCooldownAndPaysTheDoubleBase()
         {
-            StartWithCarousel();
+            StartNotingIncome();
             Restart(120);
             CurrencyModule module = Get<ModelManager>().currencyModule;
             double soft = Get<CurrencyManager>().softCoins;

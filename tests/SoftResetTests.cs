@@ -27,11 +27,11 @@ namespace Game.Tests
 
             Assert.True(Player.Click("softResetButton"));
             Assert.True(Get<StateMachineManager>().IsCurrentStateA<SoftResetConfirmationState>());
-            Active("activateButton").GetComponent<Button>().onClick.Invoke();
-            Assert.NotNull(Active("SoftResetAnimation(Clone)"));
+            Player.Find("activateButton").GetComponent<Button>().onClick.Invoke();
+            Assert.NotNull(Player.Find("SoftResetAnimation(Clone)"));
             Player.Play(0.1f);
 
-            Assert.Null(Active("SoftResetAnimation(Clone)"));
+            Assert.Null(Player.Find("SoftResetAnimation(Clone)"));
             string screen = Player.ScreenText();
             Assert.Contains("state: GameplayState", screen);
             Assert.Contains("SoftCoins: \"0\"", screen);
@@ -76,7 +76,7 @@ namespace Game.Tests
         private static string View()
         {
             Player.Click("softResetButton");
-            GameObject popup = Active("SoftResetPopup(Clone)");
+            GameObject popup = Player.Find("SoftResetPopup(Clone)");
             string[] parts = popup.transform.Cast<Transform>().Select(t => t.gameObject)
                 .Where(go => go.activeSelf && (go.name.EndsWith("Description") || go.name.EndsWith("Button"))).Select(go => go.name).ToArray();
             SoftResetConfirmationStateConnector screen = popup.GetComponent<SoftResetConfirmationStateConnector>();
@@ -85,11 +85,6 @@ namespace Game.Tests
             Player.Play(0.1f);
             Assert.True(Get<StateMachineManager>().IsCurrentStateA<GameplayState>());
             return view;
-        }
-
-        private static GameObject Active(string name)
-        {
-            return Engine.AllGameObjects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
         }
     }
 }

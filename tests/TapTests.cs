@@ -58,10 +58,10 @@ namespace Game.Tests
             Start();
             // The finger lands on a button lying over the tap generator: the touch aims at the
             // generator while the UI reports the pointer.
-            Input.TouchWorld(BuildingTests.Find("TapGenerator(Clone)"));
-            Input.TouchUI(BuildingTests.Find("pauseButton"));
+            Input.TouchWorld(Player.Find("TapGenerator(Clone)"));
+            Input.TouchUI(Player.Find("pauseButton"));
             Player.Play(Player.FrameTime * 2);
-            BuildingTests.Find("TapBonus").GetComponent<TapToGetSoftFromGenerator>().OnMouseDown();
+            Player.Find("TapBonus").GetComponent<TapToGetSoftFromGenerator>().OnMouseDown();
             Input.Release();
             Player.Play(Player.FrameTime);
 
@@ -71,7 +71,7 @@ namespace Game.Tests
 
         private static Slider Slider()
         {
-            return BuildingTests.Find("multiplierBar").GetComponent<Slider>();
+            return Player.Find("multiplierBar").GetComponent<Slider>();
         }
     }
 }

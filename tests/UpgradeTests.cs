@@ -10,11 +10,6 @@ namespace Game.Tests
 {
     public class UpgradeTests : GameTest
     {
-        private static GeneratorConfig Config(string id)
-        {
-            return Get<GameManager>().generatorReferences[id].generator.config;
-        }
-
         private static Button BuyButton(string name)
         {
             ShopManager shop = Get<ShopManager>();
@@ -22,14 +17,12 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Starts, opens the upgrades panel and builds the first building.
+        /// Starts, builds the first building and opens the upgrades panel.
         /// </summary>
-        private void StartWithCarousel()
+        private void StartWithUpgrades()
         {
-            Start();
+            StartWithCarousel();
             Player.Click("upgradesButton");
-            Get<CurrencyManager>().AddSoft(5);
-            Get<ShopManager>().BuyGenerator("Carousel");
         }
 
         [Fact]
@@ -59,7 +52,7 @@ namespace Game.Tests
         [Fact]
         public void TimeWrapPaysTheHoursOfBuiltUpgradeableIncomeForItsHardPrice()
         {
-            StartWithCarousel();
+            StartWithUpgrades();
             Config("TapGenerator").level = 3;
             CurrencyManager currency = Get<CurrencyManager>();
             double price = Get<ModelManager>().upgradesModule.GetPriceFormula("time.wrap.6").variable_B;
@@ -79,7 +72,7 @@ namespace Game.Tests
         [Fact]
         public void SoftResetRewardAddsTheSoftResetOutputInEliteForItsHardPrice()
         {
-            StartWithCarousel();
+            StartWithUpgrades();
             CurrencyManager currency = Get<CurrencyManager>();
             currency.AddSoft(1e9);
             currency.AddHard(1000);
@@ -97,7 +90,7 @@ namespace Game.Tests
         [Fact]
         public void GeneratorUpgradesAreRefusedUntilUnlockedAndPaid()
         {
-            StartWithCarousel();
+            StartWithUpgrades();
             ShopManager shop = Get<ShopManager>();
             CurrencyManager currency = Get<CurrencyManager>();
             GeneratorConfig carousel = Config("Carousel");

@@ -13,8 +13,7 @@ namespace Common.Managers
         private const float VIDEO_INTERVAL = 120f;
 
         private bool _bannerShown = false;
-        private float _lastVideoTime = 0f;
-        private bool _anyVideoShown = false;
+        private float _lastVideoTime = float.NegativeInfinity;
 
         public override void Init()
         {
@@ -59,7 +58,7 @@ namespace Common.Managers
         /// </summary>
         public bool ShowInterstitial()
         {
-            if (_anyVideoShown && Time.realtimeSinceStartup - _lastVideoTime < VIDEO_INTERVAL)
+            if (Time.realtimeSinceStartup - _lastVideoTime < VIDEO_INTERVAL)
             {
                 return false;
             }
@@ -89,7 +88,6 @@ namespace Common.Managers
 
         private void VideoShown()
         {
-            _anyVideoShown = true;
             _lastVideoTime = Time.realtimeSinceStartup;
         }
     }
