@@ -1,6 +1,7 @@
 using System;
 using Common.Managers;
 using Example;
+using Gameplay.Intruders;
 using Managers;
 using States;
 using UnityEngine;
@@ -82,6 +83,27 @@ namespace Game.Tests
             SetAway(61);
             Engine.Pause(false);
             Assert.True(IsCurrent<OfflineCoinsState>());
+        }
+
+        [Fact]
+        public void BackWithNothingEarnedThePopupClosesQuietlyAndTheOtherHandlersRun()
+        {
+            // The first intruder blocks the only building, so nothing is earned while away.
+            StartWithCarousel();
+            Player.Play(28f);
+            Assert.True(Config("Carousel").blockedOutputByIntruder);
+            CurrencyManager currency = Get<CurrencyManager>();
+
+            Engine.Pause(true);
+            SetAway(3600);
+            double soft = currency.softCoins;
+            Engine.Pause(false);
+            Player.Play(0.1f);
+
+            Assert.True(IsCurrent<GameplayState>());
+            Assert.Equal(soft, currency.softCoins);
+            // Away for the offline spawn timer, the intruders come again at once.
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<IntruderLogic>().Length);
         }
 
         [Fact]

@@ -40,7 +40,6 @@ namespace Common.Managers.States
             base.FinishState();
 
             Destroy(connector.gameObject);
-            connector = null;
         }
     }
 }
