@@ -141,6 +141,26 @@ namespace Example
         }
 
         /// <summary>
+        /// Drags one finger from the screen centre by the given screen pixels over the given
+        /// seconds: a press, a Moved touch each frame, a release.
+        /// </summary>
+        public static void Drag(float dx, float dy, float seconds = 0.3f)
+        {
+            Input.TouchWorld(null);
+            Engine.Step(FrameTime);
+            Vector3 start = Input.mousePosition;
+            int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
+            for (int i = 1; i <= frames; i++)
+            {
+                Input.MoveTo(start + new Vector3(dx, dy, 0f) * ((float)i / frames));
+                Engine.Step(FrameTime);
+            }
+
+            Input.Release();
+            Engine.Step(FrameTime);
+        }
+
+        /// <summary>
         /// Sends the game to the background for the given real seconds (or, with sleep false,
         /// without waiting), then brings it back.
         /// </summary>
@@ -165,7 +185,7 @@ namespace Example
         }
 
         /// <summary>
-        /// The screen: the current state, then every active text, button, toggle, slider and world
+        /// The screen: the current state, the main camera, the sounds playing, then every active text, button, toggle, slider and world
         /// object a tap can land on, by its path.
         /// </summary>
         public static string ScreenText()
@@ -174,6 +194,24 @@ namespace Example
             StateMachineManager states = Manager.Get<StateMachineManager>();
             object state = states != null ? states.currentState : null;
             screen.Append("state: ").Append(state != null ? state.GetType().Name : "none").Append('\n');
+            Camera camera = Camera.main;
+            if (camera != null)
+            {
+                Vector3 p = camera.transform.position;
+                screen.Append(string.Format(CultureInfo.InvariantCulture, "camera: position ({0:0.##}, {1:0.##}, {2:0.##}), size {3:0.##}\n",
+                    p.x, p.y, p.z, camera.orthographicSize));
+            }
+
+            List<string> sounds = new List<string>();
+            foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+            {
+                if (source.isPlaying)
+                {
+                    sounds.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1:0.00}", source.name, source.volume));
+                }
+            }
+
+            screen.Append("playing: ").Append(sounds.Count > 0 ? string.Join(", ", sounds) : "nothing").Append('\n');
 
             foreach (GameObject go in ActiveObjects())
             {
@@ -263,6 +301,9 @@ namespace Example
                 case "hold":
                     Hold(Arg(words, 1), Number(words, 2, 1f), (int)Number(words, 3, 1f));
                     break;
+                case "drag":
+                    Drag(Number(words, 1, 0f), Number(words, 2, 0f), Number(words, 3, 0.3f));
+                    break;
                 case "pause":
                     Pause(Number(words, 1, 1f));
                     break;
@@ -270,7 +311,7 @@ namespace Example
                     output.Write(ScreenText());
                     break;
                 default:
-                    output.WriteLine("commands: wait S | click NAME [N] | hold NAME S [N] | pause S | screen | quit");
+                    output.WriteLine("commands: wait S | click NAME [N] | hold NAME S [N] | drag DX DY [S] | pause S | screen | quit");
                     break;
             }
         }
@@ -307,6 +348,16 @@ namespace Example
 
         private static bool CanPress(GameObject target)
         {
+            // An open tutorial's mask image covers the screen: only what is on the mask is touched.
+            foreach (GenericTutorial tutorial in UnityEngine.Object.FindObjectsOfType<GenericTutorial>())
+            {
+                if (tutorial.mask.activeInHierarchy && tutorial.mask.GetComponent<Image>().enabled && !target.transform.IsChildOf(tutorial.mask.transform))
+                {
+                    Console.WriteLine($"[screen] '{target.name}' is covered by the tutorial");
+                    return false;
+                }
+            }
+
             Selectable selectable = target.GetComponent<Selectable>();
             if (selectable != null && !selectable.interactable)
             {

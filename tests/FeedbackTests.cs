@@ -1,6 +1,5 @@
 using Common.Managers;
 using Example;
-using Gameplay;
 using Gameplay.Audio;
 using Managers;
 using UnityEngine;
@@ -52,7 +51,13 @@ namespace Game.Tests
             Assert.Equal(26.64f, bounds.size.x, 2);
             Assert.Equal(8.64f, bounds.size.y, 2);
 
-            CameraPan.TryMoveCameraTo(new Vector3(100, -100, 0));
+            // A drag moves the camera against the finger by 7 and 20 times the viewport delta.
+            Vector3 start = camera.transform.localPosition;
+            Player.Drag(-200, -100);
+            Assert.Equal(start.x + 200f / 1080 * 7, camera.transform.localPosition.x, 3);
+            Assert.Equal(start.y + 100f / 1920 * 20, camera.transform.localPosition.y, 3);
+
+            Player.Drag(-5000, 5000);
             Assert.Equal(13.32f, camera.transform.localPosition.x, 2);
             Assert.Equal(-4.32f, camera.transform.localPosition.y, 2);
 

@@ -12,8 +12,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Base of the tests: every test starts the game afresh from its boot scene, with empty
-    /// progress saved in a file of its own, and plays its frames without waiting.
+    /// Base of the tests: every test starts the game afresh from its boot scene, with no progress
+    /// but the tutorials saved in a file of its own, and plays its frames without waiting.
     /// </summary>
     public abstract class GameTest : IDisposable
     {
@@ -24,6 +24,12 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_PREFS", prefsFile);
             PlayerPrefs.Reload();
             PlayerPrefs.DeleteAll();
+            // A player who has been through the tutorials: an open one covers the screen.
+            foreach (string tutorial in new[] { "gameplay", "intruder", "first.building", "upgrades", "soft.reset" })
+            {
+                PlayerPrefs.SetInt("tutorial." + tutorial + ".done", 1);
+            }
+
             UnityEngine.Random.InitState(1);
         }
 

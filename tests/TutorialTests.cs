@@ -9,6 +9,11 @@ namespace Game.Tests
 {
     public class TutorialTests : GameTest
     {
+        public TutorialTests()
+        {
+            PlayerPrefs.DeleteAll();
+        }
+
         [Fact]
         public void TheFirstBuildingTutorialBuildsThroughItsButtonOnce()
         {

@@ -88,9 +88,12 @@ namespace UnityEngine
             }
         }
 
-        internal override void OnEngineAwake()
+        /// <summary>
+        /// As in Unity, a play-on-awake source plays each time it is enabled on an active object.
+        /// </summary>
+        internal override void OnEngineEnable()
         {
-            if (playOnAwake && enabled)
+            if (playOnAwake)
             {
                 Play();
             }

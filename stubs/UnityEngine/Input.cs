@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input (Unity engine, not available here): the touch screen, driven by
-// the example and the tests through TouchWorld, TouchUI and Release.
+// the example and the tests through TouchWorld, TouchUI, MoveTo and Release.
 using System;
 using System.Collections.Generic;
 
@@ -9,13 +9,15 @@ namespace UnityEngine
     /// Mouse and touch state of the current frame. A press (TouchWorld or TouchUI) is seen by the
     /// next Step: button 0 down and a Began touch; it stays down (Stationary) until a Release,
     /// seen by the Step after it (button up, touch Ended); each Step takes at most one press or
-    /// release. mousePosition follows the touch, as on a phone.
+    /// release; a MoveTo is seen by the next Step as a Moved touch at its position. mousePosition
+    /// follows the touch, as on a phone.
     /// </summary>
     public static class Input
     {
         private struct Press
         {
             public bool down;
+            public bool move;
             public int id;
             public bool ui;
             public GameObject target;
@@ -116,6 +118,14 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Moves the held finger to a screen point: seen by the next Step as a Moved touch there.
+        /// </summary>
+        public static void MoveTo(Vector3 position)
+        {
+            _presses.Enqueue(new Press { move = true, id = _lastId, position = position });
+        }
+
+        /// <summary>
         /// Lifts the finger: seen by the next Step as button up and an Ended touch; OnMouseUp is
         /// sent now to the object that got OnMouseDown.
         /// </summary>
@@ -169,7 +179,12 @@ namespace UnityEngine
 
             Press press = _presses.Dequeue();
             _currentId = press.id;
-            if (press.down)
+            if (press.move && _touchActive)
+            {
+                _phase = TouchPhase.Moved;
+                _position = press.position;
+            }
+            else if (press.down)
             {
                 _held = true;
                 _down = true;
