@@ -185,8 +185,8 @@ namespace Example
         }
 
         /// <summary>
-        /// The screen: the current state, the main camera, the sounds playing, then every active text, button, toggle, slider and world
-        /// object a tap can land on, by its path.
+        /// The screen: the current state, the main camera, the sounds playing, then every active
+        /// text, button, toggle, slider and world object a tap can land on, by its path.
         /// </summary>
         public static string ScreenText()
         {
