@@ -42,8 +42,8 @@ public class GeneratorFloorChanger : MonoBehaviour
         }
     }
 
-    private IntervalReference intervalTap;
-    private IntervalReference intervalNormal;
+    private IntervalReference intervalTap = new IntervalReference(0);
+    private IntervalReference intervalNormal = new IntervalReference(0);
     
     void Awake()
     {
@@ -83,7 +83,7 @@ public class GeneratorFloorChanger : MonoBehaviour
 
     private void SetInterval()
     {
-        // Without a model manager the intervals stay unset.
+        // Without a model manager the intervals stay at 0, which GetMaterialForLevel raises to 1.
         if (!Manager.Contains<ModelManager>())
         {
             return;

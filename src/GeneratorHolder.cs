@@ -61,7 +61,11 @@ public class GeneratorHolder : MonoBehaviour
         Destroy(visualization.gameObject);
         // Shows the empty building space again after the visualization is removed.
         buildingSpaceTransform.SetActive(true);
-        generatorUIController.UpdateTexts();
+        // A holder without a UI controller prefab has no texts to update.
+        if (generatorUIController != null)
+        {
+            generatorUIController.UpdateTexts();
+        }
     }
 
     public void TryHideBuildingSpace()

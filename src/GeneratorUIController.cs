@@ -221,6 +221,7 @@ public class GeneratorUIController : MonoBehaviour, IGeneratorUIController
 		// Keeps the delay curve following the hold time while the button stays down.
 		if (buyButton.pressed)
 		{
+			_upgradePressTimer += Time.deltaTime;
 			_buyOutSpeed = smoothBuyOut.Evaluate(_upgradePressTimer);
 		}
 
@@ -268,7 +269,6 @@ public class GeneratorUIController : MonoBehaviour, IGeneratorUIController
 	{
 		_shopManager.BuyGenerator(_generator.config.id);
 		UpdateTexts();
-		_upgradePressTimer += Time.deltaTime;
 
 		if (_generatorScaleBumper == null)
 		{

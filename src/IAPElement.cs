@@ -55,9 +55,12 @@ public class IAPElement : MonoBehaviour
         productIcon.sprite = _productConfig.productIcon;
         // Strips a trailing parenthesised suffix from the store title, e.g. "Gem Pack (My Game)"
         // becomes "Gem Pack".
-        productTitleText.text = Regex.Replace(_product.metadata.localizedTitle, " \\([^()]*\\)", string.Empty);
-        productDescriptionText.text = _product.metadata.localizedDescription;
-        productPriceText.text = _product.metadata.localizedPriceString;
+        if (_product != null)
+        {
+            productTitleText.text = Regex.Replace(_product.metadata.localizedTitle, " \\([^()]*\\)", string.Empty);
+            productDescriptionText.text = _product.metadata.localizedDescription;
+            productPriceText.text = _product.metadata.localizedPriceString;
+        }
 
         if (_product != null && _product.availableToPurchase)
         {
@@ -69,7 +72,10 @@ public class IAPElement : MonoBehaviour
             // for "normal" in the id, so both ids must follow that naming.
             var normalizedProductId = _productConfig.productId.Replace("promo", "normal");
             var normalProduct = IAPStoreManager.Instance.GetProduct(normalizedProductId);
-            productOldPriceText.text = normalProduct.metadata.localizedPriceString;
+            if (normalProduct != null)
+            {
+                productOldPriceText.text = normalProduct.metadata.localizedPriceString;
+            }
             promoValueText.translationKey = "iap.promo.value.product.id.{0}".Formatted(_productConfig.productId);
             promoValueText.ForceRefresh();
             // The promo label is shown only when the translation key resolves to non-empty text;

@@ -39,9 +39,12 @@ public abstract class IAPUpgradeElement : MonoBehaviour
         buyButton.onClick.AddListener(onBuyButtonClicked);
         _product = IAPStoreManager.Instance.GetProduct(_productConfig.productId);
 
-        productTitleText.text = Regex.Replace(_product.metadata.localizedTitle, " \\([^()]*\\)", string.Empty);
-        productDescriptionText.text = _product.metadata.localizedDescription;
-        productPriceText.text = _product.metadata.localizedPriceString;
+        if (_product != null)
+        {
+            productTitleText.text = Regex.Replace(_product.metadata.localizedTitle, " \\([^()]*\\)", string.Empty);
+            productDescriptionText.text = _product.metadata.localizedDescription;
+            productPriceText.text = _product.metadata.localizedPriceString;
+        }
 
         if (_product != null && _product.availableToPurchase)
         {

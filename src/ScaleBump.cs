@@ -38,4 +38,9 @@ public class ScaleBump : MonoBehaviour {
     void OnMouseDown() {
         Bump();
     }
+
+    // The sequence is kept for Restart, so it is released here.
+    void OnDestroy() {
+        _sequence.Kill();
+    }
 }

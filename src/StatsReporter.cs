@@ -52,7 +52,7 @@ public class StatsReporter : MonoBehaviour
     {
         // The report reads nine entries, indexes 0 to 8, so it needs at least nine generator
         // references.
-        if (_gameManager.generatorReferences.Count <= 0)
+        if (_gameManager.generatorReferences.Count < 9)
         {
             return;
         }

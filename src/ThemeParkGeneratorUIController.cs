@@ -120,7 +120,7 @@ public class ThemeParkGeneratorUIController : MonoBehaviour, IGeneratorUIControl
             shadow3.color = normalModeShadow3;
             levelBar.color = normalModeLevelBG;
             priceBar.color = buildModePriceBg;
-            plusBar.color = normalModePriceBg;
+            plusBar.color = buildModePriceBg;
         }
     }
 
@@ -251,9 +251,10 @@ public class ThemeParkGeneratorUIController : MonoBehaviour, IGeneratorUIControl
 
     private void UpdateAvailableToPurchase()
     {
-        // Keeps the repeat delay following the curve while the button is held.
+        // Keeps the repeat delay following the curve at the time the button has been held.
         if (buyButton.pressed)
         {
+            _upgradePressTimer += Time.deltaTime;
             _buyOutSpeed = smoothBuyOut.Evaluate(_upgradePressTimer);
         }
         
@@ -319,10 +320,6 @@ public class ThemeParkGeneratorUIController : MonoBehaviour, IGeneratorUIControl
     {
         _shopManager.BuyGenerator(_generator.config.id);
         UpdateTexts();
-
-        // Grows by one frame's delta per purchase. With the default linear curve, a timer of 0.5
-        // gives a 0.5 s wait, so holding longer spaces purchases further apart.
-        _upgradePressTimer += Time.deltaTime;
 
         // Effects are looked up lazily among the parent's children and cached. When none is found,
         // that effect is skipped and looked up again on the next purchase.

@@ -41,6 +41,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANewFactoryTrackWithinTheFadeTimeOutlivesTheEarlierCrossfade()
+        {
+            Start();
+            Get<CurrencyManager>().AddSoft(5000);
+            Player.Click("BuildingModeTab");
+            Player.Click("BarracksBuy");
+            Player.Play(1f);
+            Player.Click("CollectorBuy");
+            Transform music = Get<WarMusicManager>().transform;
+            AudioSource small = music.Find("smallFactory").GetComponent<AudioSource>();
+            AudioSource big = music.Find("bigFactory").GetComponent<AudioSource>();
+
+            // Past the end of the small factory's crossfade, the big factory keeps fading in.
+            Player.Play(2.5f);
+            Assert.True(big.enabled);
+            Assert.InRange(big.volume, 0.5f, 0.69f);
+            Player.Play(0.6f);
+            Assert.Equal(0.7f, big.volume, 3);
+            Assert.False(small.enabled);
+        }
+
+        [Fact]
         public void TheCameraStaysInsideBoundsThatFollowTheZoom()
         {
             Start();

@@ -81,9 +81,6 @@ namespace Example.Scenes
                 screen.foundLittleDescription = Text(screen.transform, "foundLittleDescription", "That is not much more than you hold.").gameObject;
                 screen.foundLessThan100Description = Text(screen.transform, "foundLessThan100Description", "Fewer than 100; earning more first pays better.").gameObject;
                 screen.requirementDescription = Text(screen.transform, "requirementDescription", "Earn more coins to find elite coins.").gameObject;
-                // Only the views that use them show these two.
-                screen.foundLittleDescription.SetActive(false);
-                screen.foundLessThan100Description.SetActive(false);
             });
 
             State<LoadLevelState, LoadLevelStateConnector>(machine, "LoadLevelScreen", (state, screen) =>

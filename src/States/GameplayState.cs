@@ -182,6 +182,8 @@ namespace States
 			TimeScaleHelper.value = 1.0f;
 			_currencyManager = Manager.Get<CurrencyManager>();
 			_timeManager = Manager.Get<TimeManager>();
+			// Dropped first, so starting the state again does not add a second handler.
+			_timeManager.onReturnedFromPause -= OnReturnedFromPause;
 			_timeManager.onReturnedFromPause += OnReturnedFromPause;
 			_tutorialManager = Manager.Get<TutorialManager>();
 			_gameManager = Manager.Get<GameManager>();

@@ -54,7 +54,7 @@ namespace States
         private void SetLogo()
         {
             _wasLogoLoaded = false;
-            if (connector.logoImage == null)
+            if (connector.logoImage != null)
             {
                 connector.logoImage.sprite = Resources.Load<Sprite>(pathToLogo);
                 _wasLogoLoaded = true;
@@ -81,8 +81,6 @@ namespace States
         
         private void UnloadLogo()
         {
-            connector.logoImage = null;
-
             if (_wasLogoLoaded)
             {
                 Resources.UnloadAsset(connector.logoImage.sprite);
@@ -92,6 +90,8 @@ namespace States
             {
                 connector.logoImage.color = Color.black;
             }
+
+            connector.logoImage = null;
         }
         
         public override void FinishState()

@@ -56,6 +56,8 @@ namespace States {
         public void EnoughEliteFound() {
             foundDescription.SetActive(true);
             activateDescription.SetActive(true);
+            foundLessThan100Description.SetActive(false);
+            foundLittleDescription.SetActive(false);
             notFoundDescription.SetActive(false);
             requirementDescription.SetActive(false);
             

@@ -28,5 +28,13 @@ namespace DG.Tweening
             t.Rewind();
             t.isPlaying = true;
         }
+
+        /// <summary>
+        /// Kills the tween, nested tweens and all, without completing it.
+        /// </summary>
+        public static void Kill(this Tween t)
+        {
+            DOTween.Kill(t);
+        }
     }
 }

@@ -37,6 +37,8 @@ namespace Gameplay.Audio
         private float bigFactoryVolume;
         private float roboticFactoryVolume;
 
+        private Sequence fadeSequence;
+
         public override void Init()
         {
            
@@ -127,11 +129,15 @@ namespace Gameplay.Audio
         }
         
         /// <summary>
-        /// Kills the running fades on all three sources first, so an earlier crossfade cannot keep
-        /// moving their volumes or turn off the new track when it ends.
+        /// Kills the earlier crossfade and the running fades on all three sources first, so they
+        /// cannot keep moving their volumes or turn off the new track when they end.
         /// </summary>
         void FadeMusic(AudioSource toFadeIn, float toFadeInVolume, AudioSource toFadeOut1, AudioSource toFadeOut2)
         {
+            if (fadeSequence != null)
+            {
+                fadeSequence.Kill();
+            }
             toFadeOut1.DOKill();
             toFadeOut2.DOKill();
             toFadeIn.DOKill();
@@ -140,7 +146,7 @@ namespace Gameplay.Audio
             toFadeIn.volume = 0;
             
             // All three fades start at time zero, so the crossfade takes fadeTime in all.
-            DOTween.Sequence()
+            fadeSequence = DOTween.Sequence()
                 .Insert(0, toFadeOut1.DOFade(0, fadeTime))
                 .Insert(0, toFadeOut2.DOFade(0, fadeTime))
                 .Insert(0, toFadeIn.DOFade(toFadeInVolume, fadeTime))

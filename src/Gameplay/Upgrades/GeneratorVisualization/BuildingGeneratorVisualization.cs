@@ -173,10 +173,15 @@ namespace Gameplay.Upgrades.GeneratorVisualization
 		}
 
 		/// <summary>
-		/// Clears the block flag so destroying the building doesn't leave the config blocked.
+		/// Clears the block flag so destroying the building doesn't leave the config blocked; a
+		/// building that was never inited has nothing to clear.
 		/// </summary>
 		void OnDestroy()
 		{
+			if (_generator == null)
+			{
+				return;
+			}
 			Unblock();
 		}
 	}

@@ -181,9 +181,11 @@ namespace Assets.Scripts.Gameplay.Customers
 
             agentState = AgentState.None;
             
-            Invoke(onFinish);
-            
+            // Cleared before the call, so a callback that starts the next walk keeps its own.
+            Action arrived = onFinish;
             onFinish = null;
+            
+            Invoke(arrived);
         }
 
         private IEnumerator DoActionAfterTime(WaitForSeconds time, Action action)
