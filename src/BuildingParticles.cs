@@ -11,7 +11,7 @@ public class BuildingParticles : MonoBehaviour {
     void Awake() {
         // Spawned as a child and played at once. Play does nothing if the prefab has no
         // ParticleSystem.
-        GameObject go = (GameObject) Instantiate(_particlesPrefab, transform, false);
+        GameObject go = Instantiate(_particlesPrefab, transform, false);
         
         _particleSystem = go.GetComponent<ParticleSystem>();
         

@@ -70,7 +70,7 @@ public class ClickerTutorial : GenericTutorial {
     }
 
     protected override GameObject SpawnInfoPanel(TutorialStep tutorialStep, Rect rect) {
-        GameObject result = Instantiate(infoPanelPrefab, mask.transform, false) as GameObject;
+        GameObject result = Instantiate(infoPanelPrefab, mask.transform, false);
 
         // Scale back to initial size
         result.transform.localScale = Vector3.one;

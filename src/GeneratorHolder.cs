@@ -29,7 +29,7 @@ public class GeneratorHolder : MonoBehaviour
         
         // Parented to this holder with local coordinates kept, so scale and offset are relative to
         // the holder.
-        var uiController = (GameObject)Instantiate(generatorUIControllerPrefab, transform, false);
+        var uiController = Instantiate(generatorUIControllerPrefab, transform, false);
         uiController.transform.localScale = uiController.transform.localScale * uiControllerScale;
         if (uiControllerOffsetOverride)
         {

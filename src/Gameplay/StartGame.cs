@@ -12,7 +12,7 @@ namespace Gameplay
     {
         private void Awake()
         {
-            LoadMainSceneAdditively loadMainSceneAdditively = gameObject.AddComponent<LoadMainSceneAdditively>() as LoadMainSceneAdditively;
+            LoadMainSceneAdditively loadMainSceneAdditively = gameObject.AddComponent<LoadMainSceneAdditively>();
             loadMainSceneAdditively.onLoaded = OnMainSceneLoaded;
         }
         

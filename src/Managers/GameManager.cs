@@ -67,10 +67,9 @@ namespace Managers
             {
                 GeneratorReferences grefs = generatorReferences[id];
                 grefs.visualizationConfig.generatorPositionHolder.Prepare(grefs.generator.config.id);
-                GeneratorReferences tmp = generatorReferences[id];
                 // Non-upgradeable generators are always spawned; upgradeable ones appear only
                 // after level 1.
-                if (tmp.generator.config.upgradeable)
+                if (grefs.generator.config.upgradeable)
                 {
                     if (generatorReferences[id].generator.config.level > 0)
                     {
@@ -91,7 +90,7 @@ namespace Managers
             if (generatorVisualizationConfig.visualizationObject != null)
             {
                 GameObject spawnedGO = Instantiate(generatorVisualizationConfig.visualizationObject.gameObject,
-                        generatorVisualizationConfig.generatorPositionHolder.transform, false) as GameObject;
+                        generatorVisualizationConfig.generatorPositionHolder.transform, false);
                 
                 if (spawnedGO == null) return;
                 

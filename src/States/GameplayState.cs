@@ -209,7 +209,7 @@ namespace States
 			{
 				// Each tab prefab is copied under tabsContent; false keeps its local layout
 				// instead of its world position.
-				GameObject newTab = (GameObject)Instantiate(tab.gameObject, connector.tabsContent, false);
+				GameObject newTab = Instantiate(tab.gameObject, connector.tabsContent, false);
 				newTab.GetComponent<TabController>().InitTab();
 			}
 		}

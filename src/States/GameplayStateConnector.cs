@@ -82,7 +82,7 @@ namespace States
 			foreach(AchievementsList achievement in achievementManager.configs)
 			{
 				// Elements
-				GameObject newElement = (GameObject)Instantiate(achievementElement, achievementsContent, false);
+				GameObject newElement = Instantiate(achievementElement, achievementsContent, false);
 				newElement.GetComponent<AchievementElement>().Init(achievement);
 
 				// Alternating color
