@@ -131,7 +131,6 @@ public class WarTapGeneratorUIController : MonoBehaviour, IGeneratorUIController
 
     public void UpdateTexts()
     {
-        string level = _generator.config.level.ToString();
         _currentPrice = _generator.config.GetGeneratorPriceForNextLevel();
         string priceString = _currentPrice.ToFormattedString("0.00");
 

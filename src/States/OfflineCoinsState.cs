@@ -84,7 +84,7 @@ namespace States
 	    {
 		    // Abs turns the QUIT_TIME difference into positive seconds away. Example: 2 h away is
 		    // 7200 s, and a generator earning 1.5 per second adds 10800.
-		    var forceStop = Math.Abs((float) _timeManager.GetTimeLeftFor(TimeManager.TimerType.QUIT_TIME).TotalSeconds);
+		    var secondsAway = Math.Abs((float) _timeManager.GetTimeLeftFor(TimeManager.TimerType.QUIT_TIME).TotalSeconds);
 		    var gameManager = Manager.Get<GameManager>();
 		    foreach (var reference in gameManager.generatorReferences.Values)
 		    {
@@ -105,7 +105,7 @@ namespace States
 				    continue;
 			    }
 			    
-			    _gatheredOfflineCoins += reference.generator.config.GetIncomeAmount() * forceStop;
+			    _gatheredOfflineCoins += reference.generator.config.GetIncomeAmount() * secondsAway;
 		    }
 	    }
 
@@ -118,7 +118,7 @@ namespace States
 	    private void OnDouble()
 	    {
 		    // If the ad is not shown or not finished, nothing is paid and the dialog stays open.
-		    var result = AdsHandler.TryToShowRewardedVideo((ok) =>
+		    AdsHandler.TryToShowRewardedVideo((ok) =>
 		    {
 			    AdsHandler.shownRewarded = ok;
 			    if (ok)
