@@ -18,7 +18,7 @@ namespace Common.Managers
 		/// Formula or price for upgrading: base
 		/// </summary>
 		/// <param name="key">Key.</param>
-		string keyIncomeFormulaBase(string key)
+		string keyPriceFormulaBase(string key)
 		{
 			// The upgrade key is prefixed to a fixed suffix, e.g. "soft.tap.upgrade" gives
 			// "soft.tap.upgrade.price.formula.base".
@@ -29,7 +29,7 @@ namespace Common.Managers
 		/// Formula or price for upgrading: baseMultiplier
 		/// </summary>
 		/// <param name="key">Key.</param>
-		string keyIncomeFormulaBaseMultiplier(string key)
+		string keyPriceFormulaBaseMultiplier(string key)
 		{
 			return "{0}.price.formula.base.multiplier".Formatted(key);
 		}
@@ -38,7 +38,7 @@ namespace Common.Managers
 		/// Formula or price for upgrading: variableA
 		/// </summary>
 		/// <param name="key">Key.</param>
-		string keyIncomeFormulaVariableA(string key)
+		string keyPriceFormulaVariableA(string key)
 		{
 			return "{0}.price.formula.variable.a".Formatted(key);
 		}
@@ -47,7 +47,7 @@ namespace Common.Managers
 		/// Formula or price for upgrading: variableB
 		/// </summary>
 		/// <param name="key">Key.</param>
-		string keyIncomeFormulaVariableB(string key)
+		string keyPriceFormulaVariableB(string key)
 		{
 			return "{0}.price.formula.variable.b".Formatted(key);
 		}
@@ -60,58 +60,58 @@ namespace Common.Managers
 		public override void FillModelDescription(ModelDescription descriptions)
 		{
 			// The time.wrap entries set only variable B; base, multiplier and A stay at zero.
-			descriptions.AddDescription(keyIncomeFormulaBase("time.wrap.6"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("time.wrap.6"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableA("time.wrap.6"),	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableB("time.wrap.6"),	20.0f);
+			descriptions.AddDescription(keyPriceFormulaBase("time.wrap.6"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaBaseMultiplier("time.wrap.6"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableA("time.wrap.6"),	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableB("time.wrap.6"),	20.0f);
 
-			descriptions.AddDescription(keyIncomeFormulaBase("time.wrap.12"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("time.wrap.12"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableA("time.wrap.12"),	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableB("time.wrap.12"),	35.0f);
+			descriptions.AddDescription(keyPriceFormulaBase("time.wrap.12"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaBaseMultiplier("time.wrap.12"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableA("time.wrap.12"),	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableB("time.wrap.12"),	35.0f);
 
-			descriptions.AddDescription(keyIncomeFormulaBase("time.wrap.24"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("time.wrap.24"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableA("time.wrap.24"),	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableB("time.wrap.24"),	65.0f);
+			descriptions.AddDescription(keyPriceFormulaBase("time.wrap.24"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaBaseMultiplier("time.wrap.24"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableA("time.wrap.24"),	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableB("time.wrap.24"),	65.0f);
 
-			descriptions.AddDescription(keyIncomeFormulaBase("time.wrap.72"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("time.wrap.72"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableA("time.wrap.72"),	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableB("time.wrap.72"),	180.0f);
+			descriptions.AddDescription(keyPriceFormulaBase("time.wrap.72"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaBaseMultiplier("time.wrap.72"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableA("time.wrap.72"),	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableB("time.wrap.72"),	180.0f);
 
-			descriptions.AddDescription(keyIncomeFormulaBase("time.wrap.168"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("time.wrap.168"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableA("time.wrap.168"),	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableB("time.wrap.168"),	450.0f);
+			descriptions.AddDescription(keyPriceFormulaBase("time.wrap.168"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaBaseMultiplier("time.wrap.168"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableA("time.wrap.168"),	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableB("time.wrap.168"),	450.0f);
 
-			descriptions.AddDescription(keyIncomeFormulaBase("hard.global.income"), 		0.0f);
-			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("hard.global.income"), 		0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableA("hard.global.income"),	3.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableB("hard.global.income"),	5.0f);
+			descriptions.AddDescription(keyPriceFormulaBase("hard.global.income"), 		0.0f);
+			descriptions.AddDescription(keyPriceFormulaBaseMultiplier("hard.global.income"), 		0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableA("hard.global.income"),	3.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableB("hard.global.income"),	5.0f);
 
 			// elite.global.income is the only entry here that sets base and multiplier and leaves
 			// A and B at zero.
-			descriptions.AddDescription(keyIncomeFormulaBase("elite.global.income"), 		100.0f);
-			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("elite.global.income"), 		10000.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableA("elite.global.income"),	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableB("elite.global.income"),	0.0f);
+			descriptions.AddDescription(keyPriceFormulaBase("elite.global.income"), 		100.0f);
+			descriptions.AddDescription(keyPriceFormulaBaseMultiplier("elite.global.income"), 		10000.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableA("elite.global.income"),	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableB("elite.global.income"),	0.0f);
 
-			descriptions.AddDescription(keyIncomeFormulaBase("killing.monsters.income"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("killing.monsters.income"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableA("killing.monsters.income"),		0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableB("killing.monsters.income"),	50.0f);
+			descriptions.AddDescription(keyPriceFormulaBase("killing.monsters.income"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaBaseMultiplier("killing.monsters.income"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableA("killing.monsters.income"),		0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableB("killing.monsters.income"),	50.0f);
 
-			descriptions.AddDescription(keyIncomeFormulaBase("soft.reset.reward.item"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("soft.reset.reward.item"), 	0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableA("soft.reset.reward.item"),		0.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableB("soft.reset.reward.item"),	400.0f);
+			descriptions.AddDescription(keyPriceFormulaBase("soft.reset.reward.item"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaBaseMultiplier("soft.reset.reward.item"), 	0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableA("soft.reset.reward.item"),		0.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableB("soft.reset.reward.item"),	400.0f);
 
 			// soft.tap.upgrade is the only entry with base, multiplier and A all non-zero.
-			descriptions.AddDescription(keyIncomeFormulaBase("soft.tap.upgrade"), 	1.0f);
-			descriptions.AddDescription(keyIncomeFormulaBaseMultiplier("soft.tap.upgrade"), 	21.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableA("soft.tap.upgrade"),		100.0f);
-			descriptions.AddDescription(keyIncomeFormulaVariableB("soft.tap.upgrade"),	0.0f);
+			descriptions.AddDescription(keyPriceFormulaBase("soft.tap.upgrade"), 	1.0f);
+			descriptions.AddDescription(keyPriceFormulaBaseMultiplier("soft.tap.upgrade"), 	21.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableA("soft.tap.upgrade"),		100.0f);
+			descriptions.AddDescription(keyPriceFormulaVariableB("soft.tap.upgrade"),	0.0f);
 		}
 
 		/// <summary>
@@ -130,11 +130,11 @@ namespace Common.Managers
 		{
 			GeneralFormula generalFormula = new GeneralFormula();
 
-			generalFormula.variable_Base = settings.GetFloat(keyIncomeFormulaBase(key));
-			generalFormula.variable_Multiplier = settings.GetFloat(keyIncomeFormulaBaseMultiplier(key));
+			generalFormula.variable_Base = settings.GetFloat(keyPriceFormulaBase(key));
+			generalFormula.variable_Multiplier = settings.GetFloat(keyPriceFormulaBaseMultiplier(key));
 
-			generalFormula.variable_A = settings.GetFloat(keyIncomeFormulaVariableA(key));
-			generalFormula.variable_B = settings.GetFloat(keyIncomeFormulaVariableB(key));
+			generalFormula.variable_A = settings.GetFloat(keyPriceFormulaVariableA(key));
+			generalFormula.variable_B = settings.GetFloat(keyPriceFormulaVariableB(key));
 
 			return generalFormula;
 		}
