@@ -62,7 +62,7 @@ public class GeneratorUIController : MonoBehaviour, IGeneratorUIController
 	[SerializeField]
 	private AnimationCurve smoothBuyOut = AnimationCurve.Linear(0, 0, 1, 1);
 
-	private float _buyOutSpeed = 1f;
+	private float _buyOutDelay = 1f;
 
 	/// <summary>
 	/// Must run before Update does anything; Update skips every frame until the generator is set
@@ -107,7 +107,7 @@ public class GeneratorUIController : MonoBehaviour, IGeneratorUIController
 	private void Awake()
 	{
 		buyButton.onFingerDown = (fingerId) => {
-			_buyOutSpeed = smoothBuyOut.Evaluate(_upgradePressTimer);
+			_buyOutDelay = smoothBuyOut.Evaluate(_upgradePressTimer);
 			_buyOutCoroutine = StartCoroutine(SmoothBuyUpgrade());
 		};
 
@@ -222,7 +222,7 @@ public class GeneratorUIController : MonoBehaviour, IGeneratorUIController
 		if (buyButton.pressed)
 		{
 			_upgradePressTimer += Time.deltaTime;
-			_buyOutSpeed = smoothBuyOut.Evaluate(_upgradePressTimer);
+			_buyOutDelay = smoothBuyOut.Evaluate(_upgradePressTimer);
 		}
 
 		// Texts are only written on entering this mode; UpdateTexts refreshes them after each
@@ -291,7 +291,7 @@ public class GeneratorUIController : MonoBehaviour, IGeneratorUIController
 		}
 
 		// Uses the delay sampled before this buy, so a new curve value applies from the next wait.
-		yield return new WaitForSeconds(_buyOutSpeed);
+		yield return new WaitForSeconds(_buyOutDelay);
 
 		_buyOutCoroutine = StartCoroutine(SmoothBuyUpgrade());
 	}

@@ -38,7 +38,7 @@ public class ThemeParkGeneratorUIController : MonoBehaviour, IGeneratorUIControl
     private AnimationCurve smoothBuyOut = AnimationCurve.Linear(0, 0, 1, 1);
 
     private CanvasMode canvasMode;
-    private float _buyOutSpeed = 1;
+    private float _buyOutDelay = 1;
     private float _upgradePressTimer;
     private Generator _generator;
     private CurrencyManager _currencyManager;
@@ -161,7 +161,7 @@ public class ThemeParkGeneratorUIController : MonoBehaviour, IGeneratorUIControl
     {
         buyButton.onFingerDown = fingerId =>
         {
-            _buyOutSpeed = smoothBuyOut.Evaluate(_upgradePressTimer);
+            _buyOutDelay = smoothBuyOut.Evaluate(_upgradePressTimer);
             _buyOutCoroutine = StartCoroutine(SmoothBuyUpgrade());
         };
 
@@ -255,7 +255,7 @@ public class ThemeParkGeneratorUIController : MonoBehaviour, IGeneratorUIControl
         if (buyButton.pressed)
         {
             _upgradePressTimer += Time.deltaTime;
-            _buyOutSpeed = smoothBuyOut.Evaluate(_upgradePressTimer);
+            _buyOutDelay = smoothBuyOut.Evaluate(_upgradePressTimer);
         }
         
         // Colours and texts are set only when entering this state. After a purchase, UpdateTexts
@@ -343,7 +343,7 @@ public class ThemeParkGeneratorUIController : MonoBehaviour, IGeneratorUIControl
             _generatorBuildingParticles.Play();
         }
 
-        yield return new WaitForSeconds(_buyOutSpeed);
+        yield return new WaitForSeconds(_buyOutDelay);
 
         // Rearms instead of looping, so _buyOutCoroutine must be reassigned for StopCoroutine to
         // reach the pending wait.
