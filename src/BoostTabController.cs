@@ -108,16 +108,16 @@ public class BoostTabController : TabController
     {
         if (!active) return;
 
-        var currentState = Manager.Get<StateMachineManager>();
+        var stateMachineManager = Manager.Get<StateMachineManager>();
 
         // Stops the popup from being pushed twice.
-        if (currentState.IsCurrentStateA<WatchAdForBoostPopUpState>()) return;
+        if (stateMachineManager.IsCurrentStateA<WatchAdForBoostPopUpState>()) return;
 
         var doubleProductionSeconds = _modelManager.currencyModule.GetDoubleProductionSeconds();
 
         AdsHandler.HideBanner();
         
-        currentState.PushState<WatchAdForBoostPopUpState>(
+        stateMachineManager.PushState<WatchAdForBoostPopUpState>(
             new WatchAdForBoostPopUpStateStartParameter
             {
                 onReturn = () =>

@@ -66,12 +66,12 @@ public class GeneratorFloorChanger : MonoBehaviour
             {
                 GeneratorConfig genConfig = generatorManager.configs[floorConfig.generatorName];
                 // The handler captures floorConfig, so every generator updates its own renderers.
-                genConfig.onLevelChanged += (v) =>
+                genConfig.onLevelChanged += (level) =>
                 {
                     foreach (Renderer r in floorConfig.renderers)
                     {
                         r.material =
-                            GetMaterialForLevel(v, floorConfig.isTapGenerator ? intervalTap : intervalNormal);
+                            GetMaterialForLevel(level, floorConfig.isTapGenerator ? intervalTap : intervalNormal);
                     }
                 };
                 // Runs the handler once now, so the floors match the level the generator already

@@ -15,11 +15,11 @@ public class OneShotCurveShakePreset : ShakePreset {
         return instance;
     }
 
-    public override float GetMagnitude(float val) {
-        return magnitude.Evaluate(val);
+    public override float GetMagnitude(float time) {
+        return magnitude.Evaluate(time);
     }
 
-    public override float GetRoughness(float val) {
-        return roughness.Evaluate(val);
+    public override float GetRoughness(float time) {
+        return roughness.Evaluate(time);
     }
 }

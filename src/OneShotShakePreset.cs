@@ -15,11 +15,11 @@ public class OneShotShakePreset : ShakePreset {
     /// The argument is ignored, so magnitude and roughness stay constant for the whole shake,
     /// whatever point is asked for.
     /// </summary>
-    public override float GetMagnitude(float val) {
+    public override float GetMagnitude(float time) {
         return magnitude;
     }
 
-    public override float GetRoughness(float val) {
+    public override float GetRoughness(float time) {
         return roughness;
     }
 }

@@ -15,8 +15,8 @@ public abstract class ShakePreset : ScriptableObject {
     }
     public abstract CameraShakeInstance GetShakeInstance();
 
-    public abstract float GetMagnitude(float val);
-    public abstract float GetRoughness(float val);
+    public abstract float GetMagnitude(float time);
+    public abstract float GetRoughness(float time);
 
     /// <summary>
     /// Starting values come from evaluating at 0, and the instance keeps a reference back to this

@@ -18,10 +18,9 @@ public class CameraSizeByApectRatio : MonoBehaviour {
 	private void Awake ()
     {
         _thisCam = GetComponent<Camera>();
-        // The names are swapped, but the ratio is always the larger side over the smaller, so
-        // orientation does not matter.
-        float height = Screen.width;
-        float width = Screen.height;
+        // The ratio is always the larger side over the smaller, so orientation does not matter.
+        float width = Screen.width;
+        float height = Screen.height;
         float ratio;
 
         if (height > width)

@@ -148,9 +148,9 @@ namespace Gameplay
         private void MoveCameraTo(Vector3 worldPosition)
         {
             // ClampPositionToBounds forces local z to 0 regardless of this saved value.
-            float zDelta = transform.localPosition.z;
+            float localZ = transform.localPosition.z;
             transform.position = worldPosition;
-            transform.localPosition.SetPositionZ(zDelta);
+            transform.localPosition.SetPositionZ(localZ);
             ClampPositionToBounds();
         }
 

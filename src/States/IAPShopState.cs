@@ -94,10 +94,10 @@ namespace States
 		    {
 			    return;
 		    }
-		    var activePromoConfig = Instantiate(connector.iapElement, connector.iapElementsContent, false);
-		    var activePromoConfigElement = activePromoConfig.GetComponent<IAPElement>();
-		    activePromoConfigElement.Init(activePromoProduct);
-		    activePromoConfigElement.buyButton.onClick.AddListener(() =>
+		    var activePromoElement = Instantiate(connector.iapElement, connector.iapElementsContent, false);
+		    var activePromoIapElement = activePromoElement.GetComponent<IAPElement>();
+		    activePromoIapElement.Init(activePromoProduct);
+		    activePromoIapElement.buyButton.onClick.AddListener(() =>
 		    {				    
 				    ShowWaitingForResponsePopup();
 				    IAPStoreManager.Instance.InitiatePurchase(activePromoProduct.productId);			    

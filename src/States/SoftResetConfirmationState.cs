@@ -21,16 +21,16 @@ namespace States {
 
             _currencyManager = Manager.Get<CurrencyManager>();
 
-            var test = Manager.Get<CurrencyManager>().GetSoftResetOutput();
+            var softResetOutput = Manager.Get<CurrencyManager>().GetSoftResetOutput();
             
             // Players who already have elite coins are advised to reset only when it more than
             // doubles what they hold. Example: with 50 held, an output of 101 counts as enough,
             // and an output of 100 counts as too little.
             if (_currencyManager.lifeTimeEliteCoins > 0) {
-                if (_currencyManager.eliteCoins * 2 < test) {
+                if (_currencyManager.eliteCoins * 2 < softResetOutput) {
                     connector.EnoughEliteFound();
                 } else {
-                    if (test >= 1) {
+                    if (softResetOutput >= 1) {
                         connector.FoundTooLittleElites();
                     } else {
                         connector.NotEnoughEliteFoundYet();
@@ -40,8 +40,8 @@ namespace States {
             } else {
                 // On a first reset, an output from 1 up to but not including 100 shows the
                 // less-than-100 text, and activation is still offered.
-                if (test >= 1) {
-                    if (test < 100) {
+                if (softResetOutput >= 1) {
+                    if (softResetOutput < 100) {
                         connector.FoundLessThan100Elites();
                     } else {
                         connector.EnoughEliteFound();
@@ -52,7 +52,7 @@ namespace States {
             }
 
             // Rounded down before formatting, so 99.7 shows as 99.
-            connector.eliteAmountText.text = Math.Floor(test).ToFormattedString();
+            connector.eliteAmountText.text = Math.Floor(softResetOutput).ToFormattedString();
             
             connector.onOkButtonClicked = OnReturn;
             connector.onNotYetButtonClicked = OnReturn;

@@ -135,12 +135,12 @@ namespace Common.Managers
         public void UpdateSoftCoinsPerSec()
         {
             double generatorIncome = 0;
-            foreach (GeneratorReferences ggen in _gameManager.generatorReferences.Values)
+            foreach (GeneratorReferences references in _gameManager.generatorReferences.Values)
             {
                 // Unbuilt and non-upgradeable generators add no income.
-                if (ggen.generator.config.level > 0 && ggen.generator.config.upgradeable)
+                if (references.generator.config.level > 0 && references.generator.config.upgradeable)
                 {
-                    generatorIncome += ggen.generator.config.GetIncomeAmount();
+                    generatorIncome += references.generator.config.GetIncomeAmount();
                 }
             }
             softCoinsPerSec = generatorIncome;

@@ -93,8 +93,8 @@ namespace Common.Managers
 		/// </summary>
 		public bool ShouldShowExtraHardOffer()
 		{
-			var num = PlayerPrefs.GetInt("watch.ad.for.hard.coins.showed", 0);
-			return settings.GetInt(keyOfferShowAfter("watch.ad.for.extra.hard.coins")) == num;
+			var shownCount = PlayerPrefs.GetInt("watch.ad.for.hard.coins.showed", 0);
+			return settings.GetInt(keyOfferShowAfter("watch.ad.for.extra.hard.coins")) == shownCount;
 		}
 
 		/// <summary>
@@ -103,9 +103,9 @@ namespace Common.Managers
 		/// </summary>
 		public void HardOfferShown()
 		{
-			var num = PlayerPrefs.GetInt("watch.ad.for.hard.coins.showed", 0);
-			num++;
-			PlayerPrefs.SetInt("watch.ad.for.hard.coins.showed", num);
+			var shownCount = PlayerPrefs.GetInt("watch.ad.for.hard.coins.showed", 0);
+			shownCount++;
+			PlayerPrefs.SetInt("watch.ad.for.hard.coins.showed", shownCount);
 		}
 
 		/// <summary>
@@ -118,7 +118,7 @@ namespace Common.Managers
 
 		private double GetGlobalProductionForXSeconds(int seconds)
 		{
-			var num = 0.0;
+			var income = 0.0;
 			foreach (var reference in Manager.Get<GameManager>().generatorReferences.Values)
 			{
 				// Generators not yet bought (level 0 or below) add nothing.
@@ -127,10 +127,10 @@ namespace Common.Managers
 				// Non-upgradeable generators are left out of the reward sum.
 				if (!reference.generator.config.upgradeable)
 					continue;
-				num += reference.generator.config.GetIncomeAmount();
+				income += reference.generator.config.GetIncomeAmount();
 			}
 
-			return num * seconds;
+			return income * seconds;
 		}
 	}
 }

@@ -75,9 +75,9 @@ namespace Gameplay.Customers {
             // Each round spawns up to 5 customers half a second apart and then waits. The loop
             // lasts as long as this object.
             while (true) {
-                int initialCount = 5; 
+                int customersPerRound = 5; 
                 
-                for (int i = 0; i < initialCount; i++) {
+                for (int i = 0; i < customersPerRound; i++) {
                     // Nothing spawns while one or no destinations are registered.
                     if (_destinationPoints.Count <= 1) {
                         break;
