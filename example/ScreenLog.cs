@@ -9,8 +9,7 @@ namespace Example
     /// <summary>
     /// Part of the display, put on every screen (connector prefab): once a screen has been shown
     /// for a frame, or when it goes away before that, its texts (when it has some) are printed on
-    /// one line, so a
-    /// screen that lasts a single frame (the loading screen) is seen too.
+    /// one line, so a screen that lasts a single frame (the loading screen) is seen too.
     /// </summary>
     public class ScreenLog : MonoBehaviour
     {

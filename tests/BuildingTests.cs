@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs 2 and 3: buying buildings in building mode, and what they earn over time.
+    /// Buying buildings in building mode, and what they earn over time.
     /// </summary>
     public class BuildingTests : GameTest
     {

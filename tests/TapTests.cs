@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Job 4: tapping the tap generator for coins, and the tap multiplier.
+    /// Tapping the tap generator for coins, and the tap multiplier.
     /// </summary>
     public class TapTests : GameTest
     {

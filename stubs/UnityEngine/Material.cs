@@ -2,7 +2,7 @@
 namespace UnityEngine
 {
     /// <summary>
-    /// How a surface looks: a name and a colour here.
+    /// How a surface looks: only a name here.
     /// </summary>
     public class Material : Object
     {

@@ -5,7 +5,7 @@ using System.Globalization;
 namespace UnityEngine
 {
     /// <summary>
-    /// A point or direction in 3D. == compares approximately, as in Unity.
+    /// A point or direction in 3D.
     /// </summary>
     public struct Vector3 : IEquatable<Vector3>
     {
